@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Side variant of the summon; it has no behaviour yet.
+/// </summary>
+public class HasuinSideCtrl : MonoBehaviour
+{
+    void PlayPattern() 
+    {
+        
+    }
+}

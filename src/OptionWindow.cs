@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OptionWindow : MonoBehaviour {
+
+    public Slider bgmVolume;
+    public Slider seVolume;
+
+    public void CancleButton() {
+        // Slider values are written to the options and saved only when this window is closed.
+        OptionData.data.bgmVolume = bgmVolume.value;
+        OptionData.data.seVolume = seVolume.value;
+        OptionData.Save();
+        gameObject.SetActive(false);
+    }
+}

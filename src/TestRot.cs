@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class TestRot : MonoBehaviour
+{
+    private Transform tr;
+    private GameObject player;
+
+    void Awake()
+    {
+        tr = transform;
+    }
+
+    void Start()
+    {
+        player = GameObject.FindWithTag("Player");
+    }
+
+    void Update()
+    {
+        SetDegree();
+    }
+
+    private void SetDegree()
+    {
+        Vector3 dir = player.transform.position - tr.position;
+
+        // The arguments are (x, y) instead of (y, x), so the angle is measured from up and
+        // clockwise-positive, e.g. a target to the right gives +90.
+        float angle = Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg;
+
+        Vector3 rot = new Vector3(0, 0, angle);
+
+        tr.eulerAngles = rot;
+    }
+
+    /// <summary>
+    /// This method is never called.
+    /// </summary>
+    private void SetDirection()
+    {
+        float dir = player.transform.position.x - tr.position.x > 0 ? 180 : 0;
+        tr.eulerAngles = new Vector2(0, dir);
+    }
+}

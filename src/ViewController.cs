@@ -1,0 +1,27 @@
+using UnityEngine;
+
+
+
+public class ViewController : MonoBehaviour
+
+{
+
+   void Start()
+
+   {
+
+
+
+   }
+
+
+
+   void Update()
+
+   {
+
+
+
+   }
+
+}
