@@ -2,11 +2,6 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum ShootType {
-    joystick,
-    touch,
-}
-
 public static class OptionData {
 
     public static int version = 0;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Spins around z at rotSpeed degrees per second.
 /// </summary>
-public class RotSpider : MonoBehaviour
+public partial class RotSpider : MonoBehaviour
 {
     public float rotSpeed;
     private void Update()

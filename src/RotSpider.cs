@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class RotSpider : MonoBehaviour
+public partial class RotSpider : MonoBehaviour
 {
     public float speed;
     private void OnEnable()
