@@ -7,11 +7,7 @@ public class LaserCtrl2 : MonoBehaviour
     public int damage;
     public float speed = 1;
 
-    /// <summary>
-    /// Unity calls only a method spelled OnEnable on enable, so this one runs only when called
-    /// directly.
-    /// </summary>
-    public void OnEnbale()
+    public void OnEnable()
     {
         StartCoroutine(Laser());
     }

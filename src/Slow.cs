@@ -22,12 +22,9 @@ public class Slow : Condition
         base.Update();
     }
 
-    /// <summary>
-    /// This never calls base.Init, so the timer never starts and the slow lasts until the component
-    /// is destroyed.
-    /// </summary>
     public override void Init(float time, float damage = 0)
     {
+        base.Init(time);
         // Example: slow is 2, so slowLevel is 3; web[2] is shown, then Die runs and slow is not
         // written back.
         slowLevel = playerMove.slow + 1;

@@ -1,15 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// The new Init hides the base Init rather than overriding it, so Buffer's call to Condition.Init
-/// never runs this.
+/// Sets speedMagnification for the buff's time.
 /// </summary>
 public class Speed : Condition
 {
     public float speedMagnification = 1.5f;
-    public virtual void Init(float time, float damage = 0)
+    public override void Init(float time, float damage = 0)
     {
         if (item) return;
+        base.Init(time);
         GetComponent<PlayerMove>().speedMagnification = speedMagnification;
     }
     /// <summary>

@@ -141,3 +141,20 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale) => oneShots.Add(clip);
     }
 }
+
+namespace UnityEngine
+{
+    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+
+    /// <summary>Plays a movie full-screen on a device; here it writes a line and records the file.</summary>
+    public static class Handheld
+    {
+        public static readonly System.Collections.Generic.List<string> moviesPlayed = new System.Collections.Generic.List<string>();
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+        {
+            moviesPlayed.Add(path);
+            Debug.Log("[Movie] " + path);
+            return true;
+        }
+    }
+}

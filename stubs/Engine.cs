@@ -93,11 +93,11 @@ namespace UnityEngine
                 if (mb.live && mb.started && !mb.destroyed) World.Send(mb, message);
         }
 
-        /// <summary>Sends a message to every script on the object, as the engine does for collisions.</summary>
+        /// <summary>Sends a message to every script on the object, disabled ones too, as the engine does for collisions.</summary>
         internal static void SendToObject(GameObject go, string message, object arg)
         {
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
-                if (mb.live && !mb.destroyed) World.Send(mb, message, arg);
+                if (mb.awoken && !mb.destroyed && go.Live) World.Send(mb, message, arg);
         }
     }
 
