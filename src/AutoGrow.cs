@@ -32,11 +32,10 @@ public class AutoGrow : MonoBehaviour
     {
         Vector3 dir = isX ? transform.right : transform.up;
         float timer = 0f;
-        // Subtracting from X makes the scale grow more negative, so this loop keeps running while
-        // X stays at or below 1.
+        // X grows until it passes 1.
         while (transform.localScale.x <= 1f)
         {
-            transform.localScale -= new Vector3(growSpeed * Time.deltaTime * 1f, 0f, 0f);
+            transform.localScale += new Vector3(growSpeed * Time.deltaTime * 1f, 0f, 0f);
             yield return null;
             timer += Time.deltaTime;
         }

@@ -17,8 +17,8 @@ public class BeeAttack : MonoBehaviour
         checkTime += Time.deltaTime;
         if(checkTime >= expTime)
         {
-            // Returned to the "fireBall" pool after expTime seconds; the timer resets for reuse.
-            Singleton<ObjectPool>.Instance.PushToPool("fireBall", gameObject);
+            // Returned to the "BeeAttack" pool after expTime seconds; the timer resets for reuse.
+            Singleton<ObjectPool>.Instance.PushToPool("BeeAttack", gameObject);
             checkTime = 0;
         }
     }

@@ -35,7 +35,7 @@ public class Bullet3 : Bullet
         thisTransform.Translate(Vector2.right * Time.fixedDeltaTime * crawlSpeed + Vector2.down * 0.2f * Time.fixedDeltaTime);
 
         RaycastHit2D[] hits = Physics2D.RaycastAll(thisTransform.position, -thisTransform.up, 0.15f);
-        // checkGround is never set to true, so the -40° turn runs on every crawl step.
+        // Without ground found below, the bullet turns -40° to find a surface.
         bool checkGround = false;
 
         foreach (RaycastHit2D hit in hits)
@@ -45,6 +45,7 @@ public class Bullet3 : Bullet
             if (r != null && r.isKinematic)
             {
                 thisTransform.position = hit.point + (Vector2)thisTransform.up * 0.1f;
+                checkGround = true;
             }
         }
         if (!checkGround)

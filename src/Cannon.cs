@@ -18,10 +18,8 @@ public class Cannon : MonoBehaviour
 
     public float expTime = 3;
 
-    private void Start()
+    private void OnEnable()
     {
-        // Start runs once per object, so a reused pooled instance does not restart its timer or
-        // direction.
         StartCoroutine(ExplosionCannon(expTime));
 
         startPos = transform.position;
@@ -43,6 +41,6 @@ public class Cannon : MonoBehaviour
     IEnumerator ExplosionCannon(float delay)
     {
         yield return new WaitForSeconds(delay);
-        Singleton<ObjectPool>.Instance.PushToPool("fireBall", gameObject);
+        Singleton<ObjectPool>.Instance.PushToPool("Cannon", gameObject);
     }
 }

@@ -201,9 +201,8 @@ public class ColorController : MonoBehaviour
             return;
         if(thisRender != null && color == "WhiteColor")
         {
-            // colorValue is raised three times, once per channel, so it moves three times as fast
-            // and r, g and b end up slightly different.
-            CurentColor = new Color(colorValue += Time.deltaTime*changeTime, colorValue += Time.deltaTime * changeTime, colorValue += Time.deltaTime * changeTime);
+            colorValue += Time.deltaTime * changeTime;
+            CurentColor = new Color(colorValue, colorValue, colorValue);
             if(colorValue >= 1f)
             {
                 colorValue = 1f;
@@ -218,7 +217,8 @@ public class ColorController : MonoBehaviour
         }
         else if(thisRender != null && color == "BlackColor" && isBlack)
         {
-            CurentColor = new Color(colorValue -= Time.deltaTime * changeTime, colorValue -= Time.deltaTime * changeTime, colorValue -= Time.deltaTime * changeTime);
+            colorValue -= Time.deltaTime * changeTime;
+            CurentColor = new Color(colorValue, colorValue, colorValue);
             if (colorValue <= 0f)
             {
                 colorValue = 0f;

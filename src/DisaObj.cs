@@ -42,12 +42,11 @@ public class DisaObj : MonoBehaviour
                 }
             }
         }
-        // Return is driven by checkTime, which keeps counting after breaking; returnCheck only
-        // accumulates.
+        // Return is driven by returnCheck, the time since the platform went.
         if (goReturn)
         {
             returnCheck += Time.deltaTime;
-            if (checkTime >= returnTime)
+            if (returnCheck >= returnTime)
             {
                 thisColl.enabled = true;
                 goDisa = false;

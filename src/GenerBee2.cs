@@ -41,6 +41,7 @@ public class GenerBee2 : BlackColor
                 ball.transform.position = transform.position;
                 BeeAttack ballScript = ball.GetComponent<BeeAttack>();
                 ballScript.speed = ballSpeed;
+                ballScript.Shoot(target);
 
                 ball.SetActive(true);
                 timeCheck = 0;

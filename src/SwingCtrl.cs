@@ -23,6 +23,7 @@ public class SwingCtrl : EnemyObject
     {
         base.OnEnable();
         col = GetComponent<Collider2D>();
+        col.enabled = true;
         rigid = GetComponent<Rigidbody2D>();
         rigid.AddForce(direction * speed);
 

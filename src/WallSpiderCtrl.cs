@@ -104,10 +104,8 @@ public class WallSpiderCtrl : EnemyObject
         }
         (GetComponent<Collider2D>()).enabled = false;
 
-        // The body falls at 5 times speed until |x| exceeds 15. Because the loop only moves it
-        // down, a corpse whose |x| is 15 or less never leaves it and is never returned to the
-        // pool.
-        while (15 >= Mathf.Abs(transform.position.x))
+        // The body falls at 5 times speed until |y| exceeds 15, then goes back to the pool.
+        while (15 >= Mathf.Abs(transform.position.y))
         {
             transform.position += Vector3.down * speed * Time.deltaTime * 5;
             yield return null;

@@ -13,13 +13,11 @@ public class WhiteGear : WhiteColor
     private float currentSpeed;
     private float maxSpeed;
 
-    /// <summary>
-    /// thisBlack is never assigned here, so Start needs it set before running.
-    /// </summary>
     private BlackGear thisBlack;
     // Start is called before the first frame update
     void Start()
     {
+        thisBlack = GetComponent<BlackGear>();
         currentSpeed = thisBlack.rotateSpeedUp;
         maxSpeed = thisBlack.maxSpeed;
     }

@@ -11,9 +11,8 @@ public class WithColor : MonoBehaviour
 
     private void Awake()
     {
-        // GetComponentInChildren also searches this object first, so a ColorController here is
-        // returned before any child's.
-        withColor = GetComponentInChildren<ColorController>();
+        // The search returns this object's own ColorController first, so the child's is the next.
+        withColor = GetComponentsInChildren<ColorController>()[1];
         // Both run in Awake; the values are only applied if this runs before
         // ColorController.Awake.
         thisColor = GetComponent<ColorController>();
