@@ -45,7 +45,7 @@ public class BlackInkMove : MonoBehaviour
         {
             PlayerStatus.instance.Die();
         }
-        else if(other.tag == "ManinCamera")
+        else if(other.tag == "MainCamera")
         {
             GoBossStage goBoss = GoBossStage.Instance;
             if(goBoss != null)

@@ -32,6 +32,7 @@ public class GoBossStage : MonoBehaviour
     /// </summary>
     private void Awake()
     {
+        instance = this;
         // 존재하는 몬스터를 모두 더한다
         ColorController[] monpefab = FindObjectsOfType<ColorController>();
         foreach (ColorController mon in monpefab)

@@ -18,8 +18,7 @@ public class HandSwingCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// The timer wraps every 0.1 seconds while the player stays inside, but no damage is dealt
-    /// here.
+    /// While the player stays inside, damage is dealt every 0.1 seconds.
     /// </summary>
     private void OnTriggerStay2D(Collider2D other)
     {
@@ -30,6 +29,7 @@ public class HandSwingCtrl : MonoBehaviour
             if (timer >= 0.1f)
             {
                 timer = 0;
+                other.GetComponent<PlayerStatus>().Hit(damage, false);
             }
         }
     }

@@ -49,8 +49,7 @@ public class HitBox : EnemyObject
                 if (stage3_Boss.onRage) { return; }
             }
 
-            else
-                other.GetComponent<PlayerStatus>().Hit(touchDamage, true);
+            other.GetComponent<PlayerStatus>().Hit(touchDamage, true);
         }
     }
 }

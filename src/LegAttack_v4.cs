@@ -42,13 +42,13 @@ public class LegAttack_v4 : EnemyObject
 
         StartCoroutine(KnockBack());
 
-        // hp is lowered here after base.Take_Damage runs; isDie only stops movement, and Die is
-        // not called here.
+        // hp is lowered here after base.Take_Damage runs.
         curHp -= damage;
 
         if(curHp <= 0)
         {
             isDie = true;
+            Die();
         }
     }
 

@@ -63,7 +63,7 @@ public class ShootWeb : MonoBehaviour
             Singleton<ObjectPool>.Instance.PushToPool("ShootSpider", destroyTarget[i]);
         }
         // This tag must match the tag on the web prefab exactly, or the webs stay active.
-        GameObject[] destroyTargetWeb = GameObject.FindGameObjectsWithTag("SamllSpiderWeb");
+        GameObject[] destroyTargetWeb = GameObject.FindGameObjectsWithTag("SmallSpiderWeb");
         for (int i = 0; i < destroyTargetWeb.Length; i++)
         {
             Singleton<ObjectPool>.Instance.PushToPool("SmallSpiderWeb", destroyTargetWeb[i]);

@@ -263,8 +263,7 @@ public class Stage1_Boss : EnemyObject
     {
         if (other.CompareTag("Player"))
         {
-            // Written with ||, so this is false only when the boss is dead and in rage at once.
-            if (!isDie || !onRage)
+            if (!isDie && !onRage)
             {
                 timerBoss += Time.deltaTime;
                 // Contact damage is applied at most once every 0.1 s while touching, not on every

@@ -86,7 +86,7 @@ public class TailTower : MonoBehaviour
 
         yield return new WaitForSeconds(2.5f);
         audioSource.Stop();
-        if (!stage1_Boss.onPattern && !stage1_Boss.onRage) { audioSource.PlayOneShot(tailReadySound1); }
+        if (!stage1_Boss.onPattern && !stage1_Boss.onRage) { audioSource.PlayOneShot(tailReadySound2); }
         if (!stage1_Boss.onPattern && !stage1_Boss.onRage) { stage1_Boss.boss_Anim.Play("stage1_boss_TailTower"); audioSource.PlayOneShot(roarSound); }
 
         GameObject top = ObjectPool.Instance.PopFromPool("Top");
