@@ -409,7 +409,7 @@ namespace UnityEngine
             if (!(from is MonoBehaviour))
             {
                 foreach (FieldInfo f in AllFields(from.GetType()))
-                    if (!f.IsNotSerialized && f.DeclaringType != typeof(Object) && f.DeclaringType != typeof(Component) && f.DeclaringType != typeof(Behaviour))
+                    if (!f.Attributes.HasFlag(FieldAttributes.NotSerialized) && f.DeclaringType != typeof(Object) && f.DeclaringType != typeof(Component) && f.DeclaringType != typeof(Behaviour))
                         f.SetValue(to, Remap(f.GetValue(from), map));
                 if (to is Behaviour b) b.enabled = ((Behaviour)from).enabled;
                 return;
@@ -428,7 +428,7 @@ namespace UnityEngine
         }
 
         static bool Serialized(FieldInfo f) =>
-            !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.Name.Contains("k__BackingField");
+            !f.Attributes.HasFlag(FieldAttributes.NotSerialized) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.Name.Contains("k__BackingField");
 
         static object Remap(object value, Dictionary<object, object> map) =>
             value != null && map.TryGetValue(value, out object n) ? n : value;

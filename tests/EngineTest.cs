@@ -6,8 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the tests: a fresh engine and an empty persistentDataPath for each test, and the host's
-/// way of building scene objects (components added and set up before the object wakes).
+/// Base of the tests: a fresh engine and an empty persistentDataPath for each test. Scene objects
+/// are built as the start builds them (Scenes).
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
@@ -24,17 +24,5 @@ public abstract class EngineTest : IDisposable
     {
         Host.Reset("Main");
         Directory.Delete(dataPath, true);
-    }
-
-    /// <summary>A scene object with one component, set up by init before Awake runs, under an optional parent.</summary>
-    protected static T Make<T>(string name, Action<T> init = null, Transform parent = null) where T : Component
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        if (parent != null) go.transform.SetParent(parent, false);
-        T c = go.GetComponent<T>() ?? go.AddComponent<T>();
-        init?.Invoke(c);
-        go.SetActive(true);
-        return c;
     }
 }

@@ -8,9 +8,9 @@ public class OptionsTests : EngineTest
     public void ClosingTheWindowSavesVolumesThatMusicFollows()
     {
         OptionData.Load(null);
-        Slider bgm = Make<Slider>("BgmSlider"), se = Make<Slider>("SeSlider");
-        OptionWindow window = Make<OptionWindow>("OptionWindow", w => { w.bgmVolume = bgm; w.seVolume = se; });
-        AudioSource music = Make<AudioSource>("Music", a => a.gameObject.AddComponent<BgmVolume>());
+        Slider bgm = Scenes.Make<Slider>("BgmSlider"), se = Scenes.Make<Slider>("SeSlider");
+        OptionWindow window = Scenes.Make<OptionWindow>("OptionWindow", w => { w.bgmVolume = bgm; w.seVolume = se; });
+        AudioSource music = Scenes.Make<AudioSource>("Music", a => a.gameObject.AddComponent<BgmVolume>());
         bgm.value = 0.8f;
         se.value = 0.3f;
 
