@@ -17,7 +17,7 @@ namespace UnityEngine
         public static readonly List<Exception> exceptions = new List<Exception>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 
-        /// <summary>Destroys every object and prefab, clears time, input and the services, and names the active scene.</summary>
+        /// <summary>Destroys every object and prefab, clears time, input, the services and sceneLoaded, and names the active scene.</summary>
         public static void Reset(string sceneName = "Main")
         {
             foreach (GameObject go in World.objects.ToArray()) if (go.transform.parent == null) World.DestroyNow(go);

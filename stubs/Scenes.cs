@@ -31,6 +31,7 @@ namespace UnityEngine.SceneManagement
         internal static void Reset(string sceneName)
         {
             pending = null;
+            sceneLoaded = null;
             active = new Scene { name = sceneName, buildIndex = buildScenes.IndexOf(sceneName) };
         }
 
