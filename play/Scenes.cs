@@ -140,9 +140,9 @@ public static class Scenes
     {
         Make("Floor", null, go => { go.tag = "Floor"; go.transform.position = new Vector3(0, -0.5f); Box(go, new Vector2(200, 1)); });
         Make<ObjectPool>("ObjectPool", p => p.poolInfo = new PoolInfo[0]);
-        Transform start = Make("StartPoint", null, go => go.transform.position = new Vector3(0, 1)).transform;
+        Transform start = Make("StartPoint", null, go => go.transform.position = new Vector3(-2, 1)).transform;
         Make<CheckPointManager>("CheckPointManager", m => m.StartPoint = start);
-        Player(new Vector3(0, 1));
+        Player(new Vector3(-2, 1));
         Make("CheckPoint", null, go => { go.transform.position = new Vector3(6, 1); Box(go, new Vector2(1, 3), true); },
             typeof(SpriteRenderer), typeof(CheckPoint));
         Make("Star", null, go => { go.transform.position = new Vector3(3, 1); Box(go, new Vector2(1, 1), true); }, typeof(BigStar));

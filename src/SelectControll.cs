@@ -49,8 +49,8 @@ public class SelectControll : MonoBehaviour {
     public void SetControllJoystic() {
         if (ShootAngle.instance != null) {
             ShootAngle.instance.shootType = ShootType.joystick;
-            OptionData.data.shootType = ShootType.joystick;
         }
+        OptionData.data.shootType = ShootType.joystick;
 
         foreach(var obj in joystiController) {
             obj.SetActive(true);

@@ -71,7 +71,7 @@ public class OptionsTests : EngineTest
     [Fact]
     public void ChoosingJoystickOrTouchShowsTheMatchingControls()
     {
-        OptionData.data.shootType = ShootType.joystick;
+        OptionData.data.shootType = ShootType.touch;
         var joystickHelp = new GameObject("JoystickHelp");
         var touchHelp = new GameObject("TouchHelp");
         joystickHelp.SetActive(false);
@@ -86,24 +86,24 @@ public class OptionsTests : EngineTest
         GameObject stick = Scenes.Make<ControllerActive>("AimJoystick", c => c.shootType = ShootType.joystick).gameObject;
         GameObject pad = Scenes.Make<ControllerActive>("TouchPad", c => c.shootType = ShootType.touch).gameObject;
         Host.Frame();
-        Assert.True(stick.activeSelf);
-        Assert.False(pad.activeSelf);
-
-        // In the title scene there is no ShootAngle.
-        select.SetControllTouch();
-        Assert.Equal(ShootType.touch, OptionData.data.shootType);
         Assert.False(stick.activeSelf);
         Assert.True(pad.activeSelf);
-        Assert.True(touchHelp.activeSelf);
 
-        // In a stage the player's aim switches too.
-        ShootAngle aim = Scenes.Make<ShootAngle>("Player");
+        // In the title scene there is no ShootAngle; the choice is saved all the same.
         select.SetControllJoystic();
         Assert.Equal(ShootType.joystick, OptionData.data.shootType);
-        Assert.Equal(ShootType.joystick, aim.shootType);
         Assert.True(stick.activeSelf);
         Assert.False(pad.activeSelf);
         Assert.True(joystickHelp.activeSelf);
+
+        // In a stage the player's aim switches too.
+        ShootAngle aim = Scenes.Make<ShootAngle>("Player");
+        select.SetControllTouch();
+        Assert.Equal(ShootType.touch, OptionData.data.shootType);
+        Assert.Equal(ShootType.touch, aim.shootType);
+        Assert.False(stick.activeSelf);
+        Assert.True(pad.activeSelf);
+        Assert.True(touchHelp.activeSelf);
         Assert.Empty(Host.exceptions);
     }
 }
