@@ -94,7 +94,9 @@ public static class Scenes
             j.handle = new GameObject("AimHandle", typeof(RectTransform)).transform as RectTransform;
             j.background.sizeDelta = new Vector2(200, 200);
         });
-        GameObject adsWindow = Make("AdsWindow", null, go => go.SetActive(false), typeof(UnityAdsHelper));
+        var adsWindow = new GameObject("AdsWindow");
+        adsWindow.SetActive(false);
+        adsWindow.AddComponent<UnityAdsHelper>();
         Make("Main Camera", null, go =>
         {
             go.tag = "MainCamera";
