@@ -237,7 +237,7 @@ public class PlayerMove : MonoBehaviour {
                 if (hit.collider != null && !hit.collider.isTrigger) {
                     Vector2 p = hit.point;
 
-                    if (Vector2.Distance(thisTransform.position, p) < Vector2.Distance(thisTransform.position, point)) {
+                    if (!g || Vector2.Distance(thisTransform.position, p) < Vector2.Distance(thisTransform.position, point)) {
                         point = p;
                         ch = hit.collider;
                         g = true;
@@ -304,7 +304,7 @@ public class PlayerMove : MonoBehaviour {
                     continue;
                 }
                 Vector2 hitPoint = hit.point;
-                if (Vector2.Distance(thisTransform.position, hitPoint) < Vector2.Distance(thisTransform.position, point)) {
+                if (!r || Vector2.Distance(thisTransform.position, hitPoint) < Vector2.Distance(thisTransform.position, point)) {
                     point = hitPoint;
                 }
                 r = true;
