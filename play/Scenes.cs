@@ -54,6 +54,7 @@ public static class Scenes
     public static GameObject Weapon(string name, Type bulletType, Transform parent, int ammo = 30)
     {
         GameObject bullet = Host.Prefab(name + "Bullet", bulletType, typeof(Animator), typeof(Rigidbody2D));
+        bullet.tag = "Bullet";
         bullet.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         Box(bullet, new Vector2(0.3f, 0.3f), true);
         return Make(name, parent, go =>
@@ -109,8 +110,10 @@ public static class Scenes
             go.tag = "Player";
             go.layer = LayerMask.NameToLayer("Player");
             go.transform.position = position;
-            go.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-            Box(go, new Vector2(0.6f, 2f));
+            // PlayerMove moves the body itself: no gravity, no turning.
+            go.GetComponent<Rigidbody2D>().gravityScale = 0;
+            go.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+            go.GetComponent<CapsuleCollider2D>().size = new Vector2(0.6f, 2f);
             GameObject Part(string name) => Make(name, go.transform, null);
             var move = go.GetComponent<PlayerMove>();
             move.ani = go.GetComponent<Animator>();
@@ -130,7 +133,7 @@ public static class Scenes
             shoot.leftArm = Part("LeftArm");
             shoot.shootingArm = Part("ShootingArm");
             shoot.aimJoystick = aim;
-        }, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer),
+        }, typeof(Rigidbody2D), typeof(CapsuleCollider2D), typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer),
            typeof(PlayerMove), typeof(PlayerStatus), typeof(ShootAngle));
         return player;
     }

@@ -289,6 +289,7 @@ namespace UnityEngine
             bool want = active && b.enabled;
             if (want && !b.live) { b.live = true; Send(c, "OnEnable"); }
             else if (!want && b.live) { b.live = false; Send(c, "OnDisable"); }
+            if (!want && c is Collider2D collider) Physics2D.Forget(collider);
         }
 
         internal static void Wake(Component c) => Refresh(c);
@@ -340,6 +341,7 @@ namespace UnityEngine
                 if (b.awoken) Send(c, "OnDestroy");
             }
             c.destroyed = true;
+            if (c is Collider2D collider) Physics2D.Forget(collider);
         }
 
         internal static Transform ToRect(GameObject go)

@@ -135,6 +135,15 @@ namespace UnityEngine
 
         internal static void Clear() => contacts.Clear();
 
+        /// <summary>
+        /// A collider switched off, deactivated or destroyed ends its contacts without Exit messages
+        /// (callbacks on disable off), so switched on again it only meets what it overlaps then.
+        /// </summary>
+        internal static void Forget(Collider2D c)
+        {
+            foreach (var pair in contacts.Keys.Where(p => p.Item1 == (object)c || p.Item2 == (object)c).ToList()) contacts.Remove(pair);
+        }
+
         static List<Collider2D> Colliders() =>
             World.objects.Where(g => g.Live).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.Active).ToList();
 
