@@ -10,7 +10,8 @@ using Object = UnityEngine.Object;
 /// J16, the third boss: its scene is built as the boss stage holds it (boss with its scene
 /// controller, wing and fly version, the patterns, the pool, the HP bar, the wipe and clear
 /// images); the scene's phaseCount picks phase 1, 3 or 5. Animation events are called by name on
-/// the animated object, as the clips would.
+/// the animated object, as the clips would. Phases 3 and 5 open raging, until their first clip
+/// event (Stage3_AnimEndPoint, PhaseSetting) starts the patterns.
 /// </summary>
 public class Boss3Tests : EngineTest
 {
@@ -44,6 +45,16 @@ public class Boss3Tests : EngineTest
 
     internal static ObjectPool Pool(params GameObject[] prefabs) =>
         Scenes.Make<ObjectPool>("ObjectPool", p => p.poolInfo = prefabs.Select(g => new PoolInfo { key = g.name, prefab = g }).ToArray());
+
+    /// <summary>A scene object that starts inactive: none of its scripts wakes until it is switched on.</summary>
+    internal static GameObject Off(string name, Transform parent = null, params Type[] types)
+    {
+        var g = new GameObject(name);
+        g.SetActive(false);
+        if (parent != null) g.transform.SetParent(parent, false);
+        foreach (Type t in types) g.AddComponent(t);
+        return g;
+    }
 
     static Transform At(string name, Transform parent, float x, float y) =>
         Scenes.Make(name, parent, g => g.transform.localPosition = new Vector3(x, y)).transform;
@@ -79,7 +90,7 @@ public class Boss3Tests : EngineTest
         (sound.audioSource, sound.stageNumber, sound.bgm) = (music.GetComponent<AudioSource>(), 3, new[] { new AudioClip(), new AudioClip(), new AudioClip() });
         CoalSpawn rain = Scenes.Make<CoalSpawn>("CoalRain", c => { c.enabled = false; c.spawnTr = At("RainFrom", null, -20, 10); });
         Sample filter = Scenes.Make<Sample>("CameraFilter", s => s.enabled = false);
-        GameObject room = Scenes.Make("DummyRoom", null, g => g.SetActive(false)), back = Scenes.Make("BackGround", null, null);
+        GameObject room = Off("DummyRoom"), back = Scenes.Make("BackGround", null, null);
         Image wipe = Scenes.Make<Image>("Wipe", i => i.rectTransform.anchoredPosition = new Vector2(1000, 0));
         Image clear = Scenes.Make<Image>("ClearImage", i => i.rectTransform.anchoredPosition = new Vector2(2000, 0));
 
@@ -115,7 +126,7 @@ public class Boss3Tests : EngineTest
             var ball = Part<FireBall_v2>("FireBall_v2");
             (ball.stage3_Boss, ball.angle, ball.flyAnim, ball.audioSource) = (boss, new[] { 30f, 0f }, flyAnim, audio);
             var eye = Part<EyeAttackCtrl>("Eye");
-            (eye.stage3_Boss, eye.eyeCCTV) = (boss, Scenes.Make("EyeCCTV", eye.transform, c => c.SetActive(false)));
+            (eye.stage3_Boss, eye.eyeCCTV) = (boss, Off("EyeCCTV", eye.transform));
             eye.gameObject.SetActive(false);
             var spawnV4 = Part<Leg_v4_Spawn>("LegV4Spawn");
             (spawnV4.enabled, spawnV4.spawnTr) = (false, new[] { At("V4Left", null, -20, 1), At("V4Right", null, 40, 1) });
@@ -127,7 +138,7 @@ public class Boss3Tests : EngineTest
                 (audio, shake, flyAnim, hpBar.gameObject, wipe, back, room, 8);
             (fly.blockCol, fly.clearImage, fly.cleartext, fly.clearItem, fly.objAnim, fly.obj) =
                 (new Collider2D[] { Scenes.Box(At("Block", null, -30, 5).gameObject, Vector2.one) }, clear.gameObject, Scenes.Make<Text>("ClearText"),
-                 Scenes.Make("ClearItem", null, c => c.SetActive(false)), objectAnim, Scenes.Make("EndObject", null, c => c.SetActive(false)));
+                 Off("ClearItem"), objectAnim, Off("EndObject"));
 
             (boss.maxHp, boss.phaseHP_Key, boss.damage, boss.patternTerm, boss.phaseCount, boss.onRage) = (2000, new[] { 0.7f, 0.65f, 0.5f, 0.495f }, 20, 1, phase, phase > 1);
             (boss.legDrop, boss.shootCoal, boss.fireBall, boss.trainShake, boss.legAttack_V3, boss.flyVersionCtrl) = (legs, coals, fire, train, thrower, fly);
@@ -211,7 +222,7 @@ public class Boss3Tests : EngineTest
         Host.Run(2f);
         Assert.Equal(2.66f, boss.trainShake.coolTIme, 3);
         Assert.Contains("RageSwing", wingAnim.played);
-        Assert.False(ctrl.coalSpawn[0].enabled);
+        Assert.False(ctrl.coalSpawn[0].enabled); // its running coroutine still rains coal (reported)
         Assert.True(status.clear);
 
         Event(wingAnim, "EndRageSwing_ObjAnim");
