@@ -196,7 +196,7 @@ namespace UnityEngine
 
         static void Contacts(List<Collider2D> all)
         {
-            var now = new HashSet<(Collider2D, Collider2D)>();
+            var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
@@ -210,7 +210,8 @@ namespace UnityEngine
                 contacts[pair] = true;
                 Send(pair.Item1, pair.Item2, stay ? "Stay" : "Enter");
             }
-            foreach (var pair in contacts.Keys.Where(p => !now.Contains(p)).ToList())
+            var current = new HashSet<(Collider2D, Collider2D)>(now);
+            foreach (var pair in contacts.Keys.Where(p => !current.Contains(p)).ToList())
             {
                 contacts.Remove(pair);
                 Send(pair.Item1, pair.Item2, "Exit");

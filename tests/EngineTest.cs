@@ -17,6 +17,8 @@ public abstract class EngineTest : IDisposable
     {
         Debug.toConsole = false;
         Host.Reset("Main");
+        // The game's random choices repeat from run to run.
+        UnityEngine.Random.generator = new System.Random(1);
         Application.persistentDataPath = dataPath;
     }
 
