@@ -6,8 +6,6 @@ using Xunit;
 public class MovementTests : EngineTest
 {
     // The player stands on a floor whose top is y = 0; PlayerMove keeps it pivotHight (1) above.
-    // It starts off x = 0: at x = 0 PlayerMove.Floor refuses the floor hit (its nearest-hit search
-    // starts from the world origin), so the player sinks and is thrown sideways (a game fault).
     static PlayerMove Stage(float x = 5)
     {
         StaticData.Instance.NewRun();
@@ -99,7 +97,7 @@ public class MovementTests : EngineTest
     [Fact]
     public void JumpDoubleJumpsOnceInTheAirThenLandsOnTheFloor()
     {
-        PlayerMove move = Stage();
+        PlayerMove move = Stage(0);                 // at the origin too the floor hit counts
         Transform player = move.transform;
         JumpButton button = Scenes.Make<JumpButton>("JumpButton", b => b.player = move);
 
@@ -139,17 +137,17 @@ public class MovementTests : EngineTest
     [Fact]
     public void AWallStopsTheWalkButATriggerDoesNot()
     {
-        PlayerMove move = Stage();
-        Scenes.Make("Wall", null, go => { go.transform.position = new Vector3(9, 2); Scenes.Box(go, new Vector2(1, 4)); });
-        Scenes.Make("Area", null, go => { go.transform.position = new Vector3(7, 1); Scenes.Box(go, new Vector2(0.5f, 2), true); });
+        PlayerMove move = Stage(-4);                // the walk passes the origin
+        Scenes.Make("Wall", null, go => { go.transform.position = new Vector3(4, 2); Scenes.Box(go, new Vector2(1, 4)); });
+        Scenes.Make("Area", null, go => { go.transform.position = new Vector3(2, 1); Scenes.Box(go, new Vector2(0.5f, 2), true); });
 
         Input.SetAxis("Horizontal", 1);
         Host.Run(2f);
-        Assert.Equal(8.5f - move.pivotWidth, move.transform.position.x, 3);
+        Assert.Equal(3.5f - move.pivotWidth, move.transform.position.x, 3);
 
         Input.SetAxis("Horizontal", -1);            // a wall behind does not hold the player
         Host.Run(0.2f);
-        Assert.InRange(move.transform.position.x, 7.1f, 7.3f);
+        Assert.InRange(move.transform.position.x, 2.1f, 2.3f);
     }
 
     [Fact]
