@@ -17,7 +17,6 @@ namespace UnityEngine
             get => own ??= sharedMaterial == null ? new Material((Shader)null) : new Material(sharedMaterial);
             set { sharedMaterial = value; own = value; }
         }
-        public int sortingOrder;
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
@@ -25,7 +24,7 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
     }
 
     public class MeshRenderer : Renderer { }
@@ -96,11 +95,6 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
         }
-        public Vector3 WorldToViewportPoint(Vector3 p)
-        {
-            Vector3 s = WorldToScreenPoint(p);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        }
     }
 
     /// <summary>Records what the game asks of it; clips and animation events are assets the host drives.</summary>
@@ -113,9 +107,7 @@ namespace UnityEngine
         public void StopPlayback() => played.Add("StopPlayback");
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetTrigger(string name) { parameters[name] = true; played.Add(name); }
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
     }
 
@@ -130,13 +122,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop;
-        public bool mute;
         public bool isPlaying { get; private set; }
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
         public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
         public void PlayOneShot(AudioClip clip, float volumeScale) => oneShots.Add(clip);
     }

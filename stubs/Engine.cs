@@ -132,15 +132,11 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => held.Contains("key:" + key);
         public static bool GetKeyDown(KeyCode key) => down.Contains("key:" + key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains("key:" + key);
-        public static bool GetButton(string name) => held.Contains("button:" + name);
         public static bool GetButtonDown(string name) => down.Contains("button:" + name);
         public static bool GetButtonUp(string name) => up.Contains("button:" + name);
         public static bool GetMouseButton(int button) => held.Contains("mouse:" + button);
         public static bool GetMouseButtonDown(int button) => down.Contains("mouse:" + button);
-        public static bool GetMouseButtonUp(int button) => up.Contains("mouse:" + button);
         public static float GetAxisRaw(string name) => axes.TryGetValue(name, out float v) ? v : 0;
-        public static float GetAxis(string name) => GetAxisRaw(name);
 
         /// <summary>Stand-in only: the host presses or releases.</summary>
         public static void SetKey(KeyCode key, bool pressed) => Set("key:" + key, pressed);
@@ -224,5 +220,4 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 }

@@ -56,7 +56,6 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) => World.Live(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => World.Live(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => World.Live(type).ToArray();
 
         internal object CloneShallow() => MemberwiseClone();
     }
@@ -152,7 +151,6 @@ namespace UnityEngine
             get => isEnabled;
             set { if (isEnabled == value) return; isEnabled = value; if (owner != null && owner.InScene) World.Refresh(this); }
         }
-        public bool isActiveAndEnabled => live;
     }
 
     public class MonoBehaviour : Behaviour
@@ -175,7 +173,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.Runs(routine)) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -27,7 +27,6 @@ namespace UnityEngine
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
             velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
-        public void MovePosition(Vector2 p) => position = p;
         public void Sleep() { v = Vector2.zero; angularVelocity = 0; asleep = true; }
         public bool IsSleeping() => asleep;
 
@@ -61,7 +60,6 @@ namespace UnityEngine
             }
         }
         internal bool Active => enabled && !destroyed && gameObject.Live;
-        public bool OverlapPoint(Vector2 point) => bounds.Contains(point);
     }
 
     public class BoxCollider2D : Collider2D
@@ -105,7 +103,6 @@ namespace UnityEngine
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public ContactPoint2D GetContact(int index) => contacts[index];
     }
 
     public struct RaycastHit2D
@@ -123,7 +120,6 @@ namespace UnityEngine
     {
         public Vector2 origin, direction;
         public Ray2D(Vector2 origin, Vector2 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector2 GetPoint(float distance) => origin + direction * distance;
     }
 
     public static class Physics2D

@@ -23,7 +23,6 @@ namespace UnityEngine.Advertisements
         /// <summary>Stand-in only: the placements shown.</summary>
         public static readonly List<string> shown = new List<string>();
 
-        public static bool isInitialized => initialized;
         public static void Initialize(string gameId) => initialized = true;
         public static bool IsReady(string placementId) => initialized;
         public static void Show(string placementId, ShowOptions options)
