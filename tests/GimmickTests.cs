@@ -5,20 +5,12 @@ using Xunit;
 /// <summary>J10: keys and doors, crumbling platforms, springs, flowers, pulleys, growing and spinning parts.</summary>
 public class GimmickTests : EngineTest
 {
-    /// <summary>
-    /// The host's player, with the body the game's scripts expect of it: a capsule collider
-    /// (WhiteFlower fetches it) on a dynamic body frozen in place (PlayerMove moves it and sets its
-    /// constraints), so that platforms and springs get their collision messages.
-    /// </summary>
+    /// <summary>The host's player, its body frozen in place (PlayerMove moves it and sets its constraints).</summary>
     static PlayerMove Player(Vector3 at)
     {
         StaticData.Instance.NewRun();
         GameObject player = Scenes.Player(at);
-        Object.DestroyImmediate(player.GetComponent<BoxCollider2D>());
-        player.AddComponent<CapsuleCollider2D>().size = new Vector2(0.6f, 2);
-        Rigidbody2D body = player.GetComponent<Rigidbody2D>();
-        body.bodyType = RigidbodyType2D.Dynamic;
-        body.constraints = RigidbodyConstraints2D.FreezeAll;
+        player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
         return player.GetComponent<PlayerMove>();
     }
 
