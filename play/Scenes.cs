@@ -37,8 +37,8 @@ public static class Scenes
     {
         Make<LoadFile>("LoadFile", f => f.logText = Make<Text>("LogText"));
         GameObject slotButton = Host.Prefab("SlotButton", typeof(RectTransform));
-        slotButton.AddComponent<SaveSlotButton>();
-        slotButton.AddComponent<Button>();
+        // The prefab's click loads its own slot, a listener the copies re-point at themselves.
+        slotButton.AddComponent<Button>().onClick.AddListener(slotButton.AddComponent<SaveSlotButton>().Load);
         new GameObject("SlotText", typeof(RectTransform)).transform.SetParent(slotButton.transform, false);
         slotButton.transform.GetChild(0).gameObject.AddComponent<Text>();
         Make<LoadSaveSlot>("SaveSlots", s => s.SloatButton = slotButton);

@@ -315,28 +315,33 @@ namespace UnityEngine
             if (obj.destroyed) return;
             if (obj is GameObject go)
             {
-                foreach (Transform t in go.transform.Subtree().Reverse())
+                // Every script hears OnDisable and OnDestroy while its siblings are still there.
+                Transform[] subtree = go.transform.Subtree().Reverse().ToArray();
+                foreach (Transform t in subtree)
+                    foreach (Component c in t.gameObject.components.ToArray()) SendFarewell(c);
+                foreach (Transform t in subtree)
                 {
-                    foreach (Component c in t.gameObject.components.ToArray()) DestroyComponent(c);
+                    foreach (Component c in t.gameObject.components.ToArray()) Remove(c);
                     t.gameObject.destroyed = true;
                     objects.Remove(t.gameObject);
                 }
                 go.transform.parentTransform?.children.Remove(go.transform);
             }
             else if (obj is Transform tr) DestroyNow(tr.gameObject);
-            else if (obj is Component c) { DestroyComponent(c); c.owner.components.Remove(c); }
+            else if (obj is Component c) { SendFarewell(c); Remove(c); c.owner.components.Remove(c); }
             else obj.destroyed = true;
         }
 
-        static void DestroyComponent(Component c)
+        static void SendFarewell(Component c)
         {
-            if (c.destroyed) return;
-            if (c is Behaviour b)
-            {
-                if (b.live) { b.live = false; Send(c, "OnDisable"); }
-                if (c is MonoBehaviour mb) mb.StopAllCoroutines();
-                if (b.awoken) Send(c, "OnDestroy");
-            }
+            if (c.destroyed || !(c is Behaviour b)) return;
+            if (b.live) { b.live = false; Send(c, "OnDisable"); }
+            if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+            if (b.awoken) { b.awoken = false; Send(c, "OnDestroy"); }
+        }
+
+        static void Remove(Component c)
+        {
             c.destroyed = true;
             if (c is Collider2D collider) Physics2D.Forget(collider);
         }
@@ -344,8 +349,10 @@ namespace UnityEngine
         internal static Transform ToRect(GameObject go)
         {
             Transform old = go.transform;
-            var rect = new RectTransform { owner = go };
+            var rect = new RectTransform { owner = go, parentTransform = old.parentTransform };
             rect.CopyPlacement(old);
+            if (old.parentTransform != null) old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = rect;
+            foreach (Transform child in old.children) { child.parentTransform = rect; rect.children.Add(child); }
             go.components[go.components.IndexOf(old)] = rect;
             go.transform = rect;
             return rect;
@@ -430,7 +437,7 @@ namespace UnityEngine
             !f.Attributes.HasFlag(FieldAttributes.NotSerialized) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.Name.Contains("k__BackingField");
 
         static object Remap(object value, Dictionary<object, object> map) =>
-            value != null && map.TryGetValue(value, out object n) ? n : value;
+            value is Events.UnityEvent e ? e.CopyFor(map) : value != null && map.TryGetValue(value, out object n) ? n : value;
 
         static object CopyValue(object value, Dictionary<object, object> map)
         {

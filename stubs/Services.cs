@@ -121,11 +121,18 @@ namespace GooglePlayGames
             callback?.Invoke(authenticated);
         }
         public void ShowAchievementsUI() => Debug.Log("[Play Games] achievements UI");
-        public void ShowLeaderboardUI() => Debug.Log("[Play Games] leaderboard UI");
+        /// <summary>Stand-in only: how many times the leaderboard was shown; never to a signed-out player.</summary>
+        public static int leaderboardsShown;
+        public void ShowLeaderboardUI()
+        {
+            if (!authenticated) { Debug.LogError("[Play Games] leaderboard UI not shown: nobody is signed in"); return; }
+            leaderboardsShown++;
+            Debug.Log("[Play Games] leaderboard UI");
+        }
 
         internal static void Reset()
         {
-            instance = null; DebugLogEnabled = false; signInSucceeds = false;
+            instance = null; DebugLogEnabled = false; signInSucceeds = false; leaderboardsShown = 0;
             achievements.Clear(); scores.Clear();
             Social.Active = new PlayGamesPlatform();
         }

@@ -12,7 +12,9 @@ namespace UnityEngine
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        Quaternion localRot = Quaternion.identity;
+        /// <summary>Normalised on set, as Unity does, so a raw component written into a rotation turns it.</summary>
+        public Quaternion localRotation { get => localRot; set => localRot = value.normalized; }
         public Vector3 localScale = Vector3.one;
 
         internal void CopyPlacement(Transform t)

@@ -16,6 +16,16 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+
+        /// <summary>Instantiate's copy: an event of its own, each listener on a copied object re-pointed at its copy.</summary>
+        internal UnityEvent CopyFor(Dictionary<object, object> map)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            foreach (UnityAction a in listeners)
+                copy.listeners.Add(a.Target != null && map.TryGetValue(a.Target, out object target)
+                    ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, a.Method) : a);
+            return copy;
+        }
     }
 
     public class UnityEvent<T0>

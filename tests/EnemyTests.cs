@@ -249,6 +249,31 @@ public class EnemyTests : EngineTest
     }
 
     [Fact]
+    public void ARobotWalksTheWayItFacesAndTurnsAtEachPoint()
+    {
+        Stage(new Vector3(-20, 1.5f));
+        Robot1Move robot = null;
+        Scenes.Make("RobotGroup", null, go =>
+        {
+            robot = Scenes.Make("Robot", go.transform, r =>
+            {
+                r.transform.position = new Vector3(12, 1.5f);
+                r.GetComponent<ColorController>().isBlack = r.GetComponent<ColorController>().isMonster = true;
+                r.GetComponent<Robot1Move>().moveSpeed = 2;
+                r.GetComponent<Robot1Move>().findRange = 5;
+            }, typeof(ColorController), typeof(Robot1Move), typeof(BlackColor), typeof(WhiteColor), typeof(Animator), typeof(SpriteRenderer))
+                .GetComponent<Robot1Move>();
+            Scenes.Make("Point", go.transform, p => p.transform.position = new Vector3(8, 1.5f));
+            Scenes.Make("Point", go.transform, p => p.transform.position = new Vector3(16, 1.5f));
+        });
+        Host.Run(1f);
+        Assert.Equal(10f, robot.transform.position.x, 1);     // turned half about y, walking left
+        Host.Run(2.5f);
+        Assert.Equal(11f, robot.transform.position.x, 0.2);   // turned near 8, walking right
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void ATrapRoomRaisesItsWallSpawnsMonstersAndOpensWhenTheyAreDead()
     {
         PlayerStatus player = Stage(new Vector3(0, 1.5f));

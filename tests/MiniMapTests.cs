@@ -12,8 +12,11 @@ public class MiniMapTests : EngineTest
     }
 
     static RectTransform Map(float width) =>
-        (RectTransform)Scenes.Make("MiniMap", null, go => ((RectTransform)go.transform).sizeDelta = new Vector2(width, 40),
-            typeof(RectTransform), typeof(MiniMap)).transform;
+        (RectTransform)Scenes.Make("MiniMap", null, go =>
+        {
+            go.transform.position = new Vector3(300, 50);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(width, 40);
+        }, typeof(RectTransform), typeof(MiniMap)).transform;
 
     static RectTransform Blip(RectTransform map, GameObject target) =>
         (RectTransform)Scenes.Make("Blip", map, go =>
@@ -35,6 +38,7 @@ public class MiniMapTests : EngineTest
         Host.Frame();
         Assert.Equal(-200f, playerIcon.localPosition.x, 3);
         Assert.Equal(200f, bossIcon.localPosition.x, 3);
+        Assert.Equal(100f, playerIcon.position.x, 3);
 
         player.transform.position = new Vector3(80, 3);
         Host.Frame();

@@ -60,6 +60,7 @@ public class PlayGamesTests : EngineTest
         Assert.Same(PlayGamesPlatform.Instance, Social.Active);
         Assert.True(PlayGamesPlatform.Instance.configuration.savedGames);
         Assert.True(Social.localUser.authenticated);
+        Assert.Equal(1, PlayGamesPlatform.leaderboardsShown);
 
         GoogleManager.Instance.ReportScore(1200);
         Social.ReportProgress(GPGSIds.achievement, 100, null);
@@ -70,6 +71,11 @@ public class PlayGamesTests : EngineTest
         Assert.False(Social.localUser.authenticated);
         GoogleManager.Instance.ShowAchievementUI();
         Assert.True(Social.localUser.authenticated);
+
+        google.LogOut();
+        PlayGamesPlatform.signInSucceeds = false;
+        google.LogIn();                             // a failed sign-in shows no leaderboard
+        Assert.Equal(1, PlayGamesPlatform.leaderboardsShown);
         Assert.Empty(Host.exceptions);
     }
 

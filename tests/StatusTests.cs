@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>J6: hits, shield, knock-back and invincibility; death and revive; timed conditions; pickups.</summary>
@@ -50,6 +51,8 @@ public class StatusTests : EngineTest
         status.Hit(30);
         Assert.Equal(50f, status.Hp);
         Assert.Equal(0.5f, status.renderers[0].color.r, 3);     // darker with less HP
+        SceneManager.LoadScene("Main");                           // knocked back as the scene goes
+        Host.Frame();
         Assert.Empty(Host.exceptions);
     }
 

@@ -70,7 +70,7 @@ public class TitleTests : EngineTest
 
         StaticData.Instance.life = 5;
         StaticData.Instance.Star = 3;
-        buttons[1].Load();
+        buttons[1].GetComponent<Button>().onClick.Invoke();
         Host.Frame();
 
         Assert.Equal(SceneNames.normalStages[1], SceneManager.GetActiveScene().name);
