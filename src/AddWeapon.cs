@@ -29,7 +29,7 @@ public class AddWeapon : MonoBehaviour {
         // The loop bound is inclusive, so AddButtons needs at least Star + 1 entries.
         for (int i = 0; i <= StaticData.Instance.Star; i++) {
             if (tempWeapon.Count == 0) {
-                return;
+                break;
             }
             int index = Random.Range(0, tempWeapon.Count);
             GameObject weapon = tempWeapon[index];

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Scales an object over time, then either disables it or shrinks it along Y first when isHide is
-/// set.
+/// Scales an object over time, then either disables it or shrinks it back along X first when
+/// isHide is set.
 /// </summary>
 public class AutoGrow : MonoBehaviour
 {
@@ -47,7 +47,7 @@ public class AutoGrow : MonoBehaviour
         }
         else
         {
-            while (transform.localScale.y >= 0f)
+            while (transform.localScale.x >= 0f)
             {
                 transform.localScale -= transform.right * growSpeed * Time.deltaTime;
                 yield return null;

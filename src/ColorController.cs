@@ -201,8 +201,9 @@ public class ColorController : MonoBehaviour
             return;
         if(thisRender != null && color == "WhiteColor")
         {
-            colorValue += Time.deltaTime * changeTime;
-            CurentColor = new Color(colorValue, colorValue, colorValue);
+            // colorValue is raised three times, once per channel, so it moves three times as fast
+            // and r, g and b end up slightly different.
+            CurentColor = new Color(colorValue += Time.deltaTime*changeTime, colorValue += Time.deltaTime * changeTime, colorValue += Time.deltaTime * changeTime);
             if(colorValue >= 1f)
             {
                 colorValue = 1f;
@@ -217,8 +218,7 @@ public class ColorController : MonoBehaviour
         }
         else if(thisRender != null && color == "BlackColor" && isBlack)
         {
-            colorValue -= Time.deltaTime * changeTime;
-            CurentColor = new Color(colorValue, colorValue, colorValue);
+            CurentColor = new Color(colorValue -= Time.deltaTime * changeTime, colorValue -= Time.deltaTime * changeTime, colorValue -= Time.deltaTime * changeTime);
             if (colorValue <= 0f)
             {
                 colorValue = 0f;

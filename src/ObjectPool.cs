@@ -13,7 +13,7 @@ public class PoolInfo
 /// <summary>
 /// One pool per key, each filled from its prefab when the pool wakes. Pop hands back an inactive
 /// object (a new copy when the pool is empty); the caller places it and activates it. Push
-/// deactivates the object and keeps it under its key.
+/// deactivates the object and keeps it under its key, once.
 /// </summary>
 public class ObjectPool : Singleton<ObjectPool>
 {
@@ -67,6 +67,10 @@ public class ObjectPool : Singleton<ObjectPool>
         }
         obj.SetActive(false);
         obj.transform.SetParent(parent);
-        pools[key].Enqueue(obj);
+        // An object that pushes itself from OnDisable is already queued by SetActive(false).
+        if (!pools[key].Contains(obj))
+        {
+            pools[key].Enqueue(obj);
+        }
     }
 }

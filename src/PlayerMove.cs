@@ -189,7 +189,7 @@ public class PlayerMove : MonoBehaviour {
         thisTransform.rotation = roat;
 
         // On a rope, vertical input times ropeSpeed moves the player instead of gravity.
-        movie.y += accel + (rope ? (VerticalRow() + Input.GetAxisRaw("Vertical")) * ropeSpeed * Time.fixedDeltaTime : 0);
+        movie.y += accel + (rope ? (VerticalRow() + Input.GetAxisRaw("Vertical")) * ropeSpeed : 0);
         ani.SetFloat("speed.y", accel);
 
         // 실제 움직임

@@ -274,6 +274,8 @@ public class Stage3_Boss_SceneCtrl : MonoBehaviour
         for (int i = 0; i < coalSpawn.Length; i++)
         {
             coalSpawn[i].enabled = false;
+            // Switching a script off leaves its coroutines running, and Spawn calls AutoSpawn again.
+            coalSpawn[i].StopAllCoroutines();
         }
     }
     #endregion

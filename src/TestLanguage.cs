@@ -21,6 +21,8 @@ public class TestLanguage : MonoBehaviour
         // Labels must be collected before SetLanguage, which loops over them.
         FindAllText();
 
+        // SetLanguage reads the dropdown, so it starts at the saved language.
+        dropdwon.value = OptionData.data.language == Language.English.ToString() ? 1 : 0;
         SetLanguage(OptionData.data.language);
     }
    public void SetLanguage(string language)

@@ -222,7 +222,11 @@ public class Boss3Tests : EngineTest
         Host.Run(2f);
         Assert.Equal(2.66f, boss.trainShake.coolTIme, 3);
         Assert.Contains("RageSwing", wingAnim.played);
-        Assert.False(ctrl.coalSpawn[0].enabled); // its running coroutine still rains coal (reported)
+        Assert.False(ctrl.coalSpawn[0].enabled);
+        Host.Run(1.5f);                             // the last coal of the rain falls out
+        Vector3 rainFrom = ctrl.coalSpawn[0].spawnTr.position;
+        for (int i = 0; i < 110; i++, Host.Frame())
+            Assert.DoesNotContain(Object.FindObjectsOfType<CoalCtrl>(), c => c.startPos == rainFrom);
         Assert.True(status.clear);
 
         Event(wingAnim, "EndRageSwing_ObjAnim");

@@ -34,7 +34,7 @@ public class ColourWorldTests : EngineTest
         OptionData.data.shootType = ShootType.touch;
         Scenes.Make("Floor", null, go => { go.tag = "Floor"; Scenes.Box(go, new Vector2(40, 1)); });
         Scenes.Player(new Vector3(0, 1.5f));
-        ColorController wall = Colour("InkWall", new Vector3(5, 1.5f), c => { c.isBlack = true; c.hitAndChange = true; c.returnTime = 3; },
+        ColorController wall = Colour("InkWall", new Vector3(5, 1.5f), c => { c.isBlack = true; c.hitAndChange = true; c.returnTime = 1.5f; },
             typeof(BlackColor), typeof(WhiteColor));
         SpriteRenderer wallRender = wall.GetComponent<SpriteRenderer>();
         SpriteRenderer shade = Scenes.Make<SpriteRenderer>("Shade", r => r.gameObject.AddComponent<ManToManColor>().toColor = wallRender);
@@ -47,17 +47,14 @@ public class ColourWorldTests : EngineTest
         Input.SetMouseButton(0, false);
         for (int i = 0; i < 100 && wallRender.color.r == 0; i++) Host.Frame();
 
-        // One step of deltaTime * changeTime (0.02 * 0.5) a physics step, the three channels alike.
-        Assert.Equal(0.01f, wallRender.color.r, 4);
-        Host.Frame();
-        Assert.Equal(0.02f, wallRender.color.r, 4);
-        Assert.True(wallRender.color.g == wallRender.color.r && wallRender.color.b == wallRender.color.r);
-        Host.Run(2.1f);
+        // A step of deltaTime * changeTime (0.02 * 0.5) a channel, three a physics step.
+        Assert.Equal(new Color(0.01f, 0.02f, 0.03f), wallRender.color);
+        Host.Run(0.7f);
         Assert.Equal(Color.white, wallRender.color);
         Assert.True(On<WhiteColor>(wall) && !On<BlackColor>(wall));
         Assert.Equal(Color.white, shade.color);
 
-        Host.Run(3f);
+        Host.Run(1.6f);
         Assert.Equal(Color.black, wallRender.color);
         Assert.True(On<BlackColor>(wall) && !On<WhiteColor>(wall));
         Assert.Equal(Color.black, shade.color);

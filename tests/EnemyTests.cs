@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -82,6 +83,23 @@ public class EnemyTests : EngineTest
         pool.PushToPool("Top", tail);
         Assert.False(tail.activeSelf);
         Assert.Same(tail, pool.PopFromPool("Top"));
+    }
+
+    [Fact]
+    public void AHiveSendsOutFiveDifferentBeesThoughEachBeePushesItselfBackWhenSwitchedOff()
+    {
+        Stage(new Vector3(0, 1.5f));
+        GameObject bee1 = Host.Prefab("Bee1", typeof(GenerBee), typeof(SpriteRenderer));
+        GameObject bee2 = Host.Prefab("Bee2", typeof(GenerBee2), typeof(Animator), typeof(SpriteRenderer));
+        Scenes.Make<ObjectPool>("ObjectPool", p => p.poolInfo = new[]
+        {
+            new PoolInfo { key = "Bee1", prefab = bee1, count = 5 }, new PoolInfo { key = "Bee2", prefab = bee2, count = 5 }
+        });
+        GenerBulk hive = Scenes.Make<GenerBulk>("Hive", h => { h.generTime = 0.1f; h.transform.position = new Vector3(20, 5); });
+        Host.Run(1f);
+        Assert.Equal(5, hive.beeList.Count);
+        Assert.Equal(5, hive.beeList.Distinct().Count());
+        Assert.Empty(Host.exceptions);
     }
 
     [Fact]

@@ -103,7 +103,7 @@ public class FlowTests : EngineTest
             w.GetComponent<SpriteRenderer>().sprite = new Sprite { name = name };
             return w;
         }
-        change.allWeapons.AddRange(new[] { OfferedWeapon("Scud"), OfferedWeapon("Laser"), OfferedWeapon("Balloon") });
+        change.allWeapons.AddRange(new[] { OfferedWeapon("Scud"), OfferedWeapon("Laser") });
         change.specialWeapon = Scenes.Weapon("Special", typeof(Bullet), change.transform, 5);
         Button[] buttons = Enumerable.Range(0, 3).Select(i =>
         {
@@ -113,13 +113,13 @@ public class FlowTests : EngineTest
         }).ToArray();
         GameObject next = Hidden("NextStagePanel", typeof(Image), typeof(NextStagePanel));
         next.GetComponent<NextStagePanel>().fadeTime = 0.5f;
-        StaticData.Instance.Star = 1;
+        StaticData.Instance.Star = 2;                // three offers, but only two weapons are left
 
         Scenes.Make<AddWeapon>("AddWeapon", a => { a.AddButtons = buttons; a.nextStagePanel = next; });
 
         Assert.True(buttons[0].gameObject.activeSelf && buttons[1].gameObject.activeSelf);
         Assert.False(buttons[2].gameObject.activeSelf);
-        Assert.Single(change.allWeapons);
+        Assert.Empty(change.allWeapons);
         Assert.Equal(0, StaticData.Instance.Star);
         string offered = buttons[0].GetComponentsInChildren<Image>()[1].sprite.name;
         Assert.NotEqual(offered, buttons[1].GetComponentsInChildren<Image>()[1].sprite.name);

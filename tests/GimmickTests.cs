@@ -183,7 +183,9 @@ public class GimmickTests : EngineTest
     public void AutoGrowGrowsPastFullSizeThenHidesAndResets()
     {
         AutoGrow grow = Scenes.Make<AutoGrow>("Beam", g => g.transform.localScale = new Vector3(0, 0.05f, 1));
+        AutoGrow hiding = Scenes.Make<AutoGrow>("HidingBeam", g => { g.isHide = true; g.transform.localScale = new Vector3(0, 1, 1); });
         grow.Start_Grow();
+        hiding.Start_Grow();
         Host.Run(0.3f);
         Assert.True(grow.transform.localScale.x > 1);
         Assert.True(grow.gameObject.activeSelf);
@@ -191,6 +193,10 @@ public class GimmickTests : EngineTest
         Host.Run(1f);
         Assert.False(grow.gameObject.activeSelf);
         Assert.Equal(new Vector3(0, 0.05f, 1), grow.transform.localScale);
+        Assert.True(hiding.gameObject.activeSelf && hiding.transform.localScale.x < 1);     // shrinking back
+        Host.Run(0.2f);
+        Assert.False(hiding.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0, 1, 1), hiding.transform.localScale);
     }
 
     [Fact]

@@ -161,12 +161,12 @@ public class MovementTests : EngineTest
         Assert.False(move.rope);
 
         Input.SetAxis("Vertical", 1);
-        Host.Run(5f);
+        Host.Run(1f);
         Assert.True(move.rope);
         Assert.Equal(6f, player.position.x, 3);
-        // The climb step is ropeSpeed x fixedDeltaTime x fixedDeltaTime: 0.06 a second at ropeSpeed 3.
+        // Vertical input times ropeSpeed: 3 units a second at the default ropeSpeed 3.
         float y = player.position.y;
-        Assert.InRange(y, 1.25f, 1.35f);
+        Assert.InRange(y, 3.9f, 4.1f);
 
         Input.SetAxis("Vertical", 0);
         Host.Run(0.5f);

@@ -120,6 +120,12 @@ public class TitleTests : EngineTest
         Assert.Equal("Exit", GameObject.Find("ExitText").GetComponent<Text>().text);
         Assert.Equal("log", log.text);
         Assert.Equal("English", OptionData.data.language);
+
+        OptionData.Save();
+        Restart();                                  // the saved English comes back
+        Assert.Equal(1, Object.FindObjectOfType<TestLanguage>().dropdwon.value);
+        Assert.Equal("New Game", GameObject.Find("NewGameText").GetComponent<Text>().text);
+        Assert.Equal("English", OptionData.data.language);
         Assert.Empty(Host.exceptions);
     }
 }
