@@ -337,7 +337,7 @@ namespace UnityEngine
             if (c.destroyed || !(c is Behaviour b)) return;
             if (b.live) { b.live = false; Send(c, "OnDisable"); }
             if (c is MonoBehaviour mb) mb.StopAllCoroutines();
-            if (b.awoken) { b.awoken = false; Send(c, "OnDestroy"); }
+            if (b.awoken) Send(c, "OnDestroy");
         }
 
         static void Remove(Component c)
