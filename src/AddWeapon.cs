@@ -23,9 +23,8 @@ public class AddWeapon : MonoBehaviour {
     /// 2, three buttons are filled.
     /// </summary>
     void OnEnable() {
-        // This is the same list, not a copy, so removing an offer takes that weapon out of
-        // allWeapons for good.
-        List<GameObject> tempWeapon = ChangeWeapon.Instance.allWeapons;
+        // Offers are drawn from a copy; only the chosen weapon leaves allWeapons (in Add).
+        List<GameObject> tempWeapon = new List<GameObject>(ChangeWeapon.Instance.allWeapons);
         // The loop bound is inclusive, so AddButtons needs at least Star + 1 entries.
         for (int i = 0; i <= StaticData.Instance.Star; i++) {
             if (tempWeapon.Count == 0) {
@@ -50,6 +49,7 @@ public class AddWeapon : MonoBehaviour {
     /// </summary>
     void Add(GameObject we) {
         ChangeWeapon.Instance.weapons.Add(we);
+        ChangeWeapon.Instance.allWeapons.Remove(we);
 
         we.GetComponent<Weapon>().Init();
 

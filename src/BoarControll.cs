@@ -21,6 +21,7 @@ public class BoarControll : MonoBehaviour
     private BlackBoard thisBlack;
     private ColorController color;
     private BoxCollider2D thisColl;
+    private bool jumpKey;
 
     private void Start()
     {
@@ -30,6 +31,18 @@ public class BoarControll : MonoBehaviour
         color = GetComponent<ColorController>();
         thisColl = GetComponent<BoxCollider2D>();
         player = null;
+    }
+
+    /// <summary>
+    /// Space's key-down lasts one rendered frame, which may hold no physics step, so it is kept for
+    /// the next FixedUpdate.
+    /// </summary>
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            jumpKey = true;
+        }
     }
 
     /// <summary>
@@ -80,7 +93,7 @@ public class BoarControll : MonoBehaviour
 
             // isJump blocks a second jump until a trigger contact with a Board or Wall below
             // clears it.
-            if (Input.GetKeyDown(KeyCode.Space) && isJump == false)
+            if (jumpKey && isJump == false)
             { 
                 isJump = true;
                 thisRigid.constraints = RigidbodyConstraints2D.FreezeRotation;
@@ -88,6 +101,7 @@ public class BoarControll : MonoBehaviour
                 thisRigid.AddForce(new Vector2(0f,runingJump));
             }
         }
+        jumpKey = false;
     }
     
     /// <summary>

@@ -96,9 +96,10 @@ public class GoogleManager
 
             });
         }
-
-        // Runs on both paths, without waiting for the sign-in callback above.
-        PlayGamesPlatform.Instance.ShowLeaderboardUI();
+        else
+        {
+            PlayGamesPlatform.Instance.ShowLeaderboardUI();
+        }
     }
 
 }

@@ -85,9 +85,10 @@ public class Login : MonoBehaviour
 
             });
         }
-
-        // Runs on both paths, without waiting for the sign-in callback above.
-        PlayGamesPlatform.Instance.ShowLeaderboardUI();
+        else
+        {
+            PlayGamesPlatform.Instance.ShowLeaderboardUI();
+        }
     }
 
 }

@@ -198,7 +198,7 @@ public class PlayerMove : MonoBehaviour {
 
     private void TopCheck() {
         // Ceiling check. A Block hit stops the check, so the player can pass up through Blocks.
-        RaycastHit2D[] hits = Physics2D.RaycastAll(thisTransform.position, Vector2.up, -accel * Time.fixedDeltaTime, ~LayerMask.GetMask("Player"));
+        RaycastHit2D[] hits = Physics2D.RaycastAll(thisTransform.position, Vector2.up, accel * Time.fixedDeltaTime, ~LayerMask.GetMask("Player"));
         foreach(RaycastHit2D hit in hits) {
             if (hit.collider.tag == "Block") {
                 return;

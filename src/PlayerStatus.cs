@@ -228,6 +228,9 @@ public class PlayerStatus : MonoBehaviour {
             }
             StaticData.Instance.GetData(false);
             ShootAngle.instance.arm.SetActive(true);
+            ShootAngle.instance.head.SetActive(true);
+            ShootAngle.instance.leftArm.SetActive(true);
+            ShootAngle.instance.shootingArm.SetActive(true);
         }
     }
 

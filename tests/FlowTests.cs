@@ -119,7 +119,7 @@ public class FlowTests : EngineTest
 
         Assert.True(buttons[0].gameObject.activeSelf && buttons[1].gameObject.activeSelf);
         Assert.False(buttons[2].gameObject.activeSelf);
-        Assert.Empty(change.allWeapons);
+        Assert.Equal(2, change.allWeapons.Count);
         Assert.Equal(0, StaticData.Instance.Star);
         string offered = buttons[0].GetComponentsInChildren<Image>()[1].sprite.name;
         Assert.NotEqual(offered, buttons[1].GetComponentsInChildren<Image>()[1].sprite.name);
@@ -129,6 +129,7 @@ public class FlowTests : EngineTest
         GameObject won = change.weapons.Last();
         Assert.Equal(2, change.weapons.Count);
         Assert.Equal(offered, won.name);
+        Assert.NotEqual(offered, Assert.Single(change.allWeapons).name);   // the one not chosen can be offered again
         Assert.Equal(10, won.GetComponent<Weapon>().currentBullet);
         Assert.Equal(25, change.specialWeapon.GetComponent<Weapon>().currentBullet);
         Assert.True(next.activeSelf);

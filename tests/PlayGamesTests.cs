@@ -93,6 +93,8 @@ public class PlayGamesTests : EngineTest
         Assert.True(Social.localUser.authenticated);
         login.LogOut();
         Assert.False(Social.localUser.authenticated);
+        login.ShowLeaderboardUI();                  // signing in on the way shows it once
+        Assert.Equal(1, PlayGamesPlatform.leaderboardsShown);
         Assert.Empty(Host.exceptions);
     }
 

@@ -84,7 +84,8 @@ public class StatusTests : EngineTest
         Assert.Equal(1f, status.GetComponent<PlayerMove>().speedMagnification);
         Assert.True(heal.activeSelf);
         Assert.Empty(status.resItem);
-        Assert.True(ShootAngle.instance.arm.activeSelf);
+        ShootAngle aim = ShootAngle.instance;
+        Assert.True(aim.arm.activeSelf && aim.head.activeSelf && aim.leftArm.activeSelf && aim.shootingArm.activeSelf);
         Assert.Empty(Host.exceptions);
     }
 
