@@ -49,7 +49,7 @@ public class AutoGrow : MonoBehaviour
         {
             while (transform.localScale.x >= 0f)
             {
-                transform.localScale -= transform.right * growSpeed * Time.deltaTime;
+                transform.localScale -= Vector3.right * growSpeed * Time.deltaTime;
                 yield return null;
             }
             gameObject.SetActive(false);

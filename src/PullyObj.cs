@@ -39,8 +39,8 @@ public class PullyObj : MonoBehaviour
     {
         if (onPlayer)
         {
-            // Strict bounds mean movement stops for good once either limit is reached.
-            if(transform.localScale.x > minSize)
+            // The loaded side grows, so it moves from minSize up and stops only at maxSize.
+            if(transform.localScale.x >= minSize)
             {
                 if(transform.localScale.x < maxSize)
                 {

@@ -24,9 +24,9 @@ public class TestRot : MonoBehaviour
     {
         Vector3 dir = player.transform.position - tr.position;
 
-        // The arguments are (x, y) instead of (y, x), so the angle is measured from up and
-        // clockwise-positive, e.g. a target to the right gives +90.
-        float angle = Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg;
+        // Atan2(x, y) is measured from up and clockwise-positive; z turns counterclockwise, so the
+        // angle is negated to point the object's up at the player (a target to the right gives -90).
+        float angle = -Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg;
 
         Vector3 rot = new Vector3(0, 0, angle);
 

@@ -183,6 +183,8 @@ public class TrapWall : MonoBehaviour
 
          isDown = false;
 
+         isOn = false;
+
 
 
 

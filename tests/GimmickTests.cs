@@ -225,4 +225,72 @@ public class GimmickTests : EngineTest
         Assert.Equal(speed * 0.2f, (gear.transform.eulerAngles.z - angle + 360) % 360, 1);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void ATurnedHidingBeamShrinksBackAlongItsOwnLengthAndHides()
+    {
+        AutoGrow hiding = Scenes.Make<AutoGrow>("UpBeam", g =>
+        {
+            g.isHide = true;
+            g.transform.localScale = new Vector3(0, 1, 1);
+            g.transform.eulerAngles = new Vector3(0, 0, 90);
+        });
+        hiding.Start_Grow();
+        Host.Run(1.5f);
+        Assert.False(hiding.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0, 1, 1), hiding.transform.localScale);
+    }
+
+    [Fact]
+    public void ATrapWallLoweredRisesAgainWhenTheTrapIsSetOffOnceMore()
+    {
+        Player(new Vector3(-10, 1.5f));
+        Scenes.Make<MonsterSound>("MonsterSound", m => m.sounds = new AudioClip[0]);
+        TrapWall wall = null;
+        TrapWallController room = Scenes.Make("TrapRoom", null, go =>
+        {
+            go.GetComponent<TrapWallController>().generMon = new GenerTrapMonster[0];
+            wall = Scenes.Make<TrapWall>("Wall", w => w.maxY = 2, go.transform);
+        }, typeof(TrapWallController), typeof(SoundController), typeof(AudioSource)).GetComponent<TrapWallController>();
+        Host.Frame();
+        room.GoUpWall();
+        Host.Run(0.5f);
+        room.DownWall();
+        Host.Run(0.5f);
+        Assert.True(wall.transform.position.y <= 0);
+
+        room.GoUpWall();
+        Host.Run(0.5f);
+        Assert.True(wall.transform.position.y >= 2);
+        Assert.True(room.isUp);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void APulleySideShrunkToItsLeastSizeStillSinksWhenThePlayerStandsOnIt()
+    {
+        PullyObj Side(string name, float size) => Scenes.Make<PullyObj>(name, p => { p.firstSize = size; p.speed = 2; });
+        PullyObj left = Side("PulleyLeft", 1.5f), right = Side("PulleyRight", 0.5f);
+        left.otherPully = right;
+        right.otherPully = left;
+        left.onPlayer = true;
+        Host.Run(0.5f);
+        Assert.Equal(2f, left.transform.localScale.x);
+        Assert.Equal(0.1f, right.transform.localScale.x);
+
+        left.onPlayer = false;
+        right.onPlayer = true;
+        Host.Run(0.3f);
+        Assert.True(right.transform.localScale.x > 0.5f);
+        Assert.True(left.transform.localScale.x < 1.5f);
+    }
+
+    [Fact]
+    public void TestRotTurnsItsUpTowardsThePlayer()
+    {
+        Scenes.Make("Target", null, go => { go.tag = "Player"; go.transform.position = new Vector3(5, 0); });
+        TestRot rot = Scenes.Make<TestRot>("Pointer");
+        Host.Frame();
+        Assert.Equal(1f, rot.transform.up.x, 3);
+    }
 }
