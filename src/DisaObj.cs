@@ -85,9 +85,8 @@ public class DisaObj : MonoBehaviour
             if (isFast)
             {
                 thisAni.Play("Broken");
-                // Fast platforms break at once, and each trigger speeds the animator by a further
-                // 1.5 times.
-                thisAni.speed *= 1.5f;
+                // Fast platforms break at once, their animator running 1.5 times as fast.
+                thisAni.speed = 1.5f;
                 thisColl.enabled = false;
                 stayCheck = 0;
             }
@@ -127,6 +126,8 @@ public class DisaObj : MonoBehaviour
             goDisa = false;
             thisAni.StopPlayback();
             checkTime = 0;
+            goReturn = false;
+            returnCheck = 0;
         }
     }
 }

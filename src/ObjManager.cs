@@ -68,9 +68,10 @@ public class ObjManager : MonoBehaviour
                 return;
             var child = collision.transform.GetChild(0);
             var b = child.GetComponent<CheckObj>();
-            // Adding comes before the noRe test, but only non-noRe objects are removed on exit, so
-            // noRe objects can appear more than once.
-            currentObj.Add(child);
+            // Adding comes before the noRe test, and only non-noRe objects are removed on exit, so
+            // a noRe object is added once and stays to be reset.
+            if (!currentObj.Contains(child))
+                currentObj.Add(child);
             if (b.noRe)
                 return;
             child.gameObject.SetActive(true);

@@ -58,10 +58,11 @@ public class PullyObj : MonoBehaviour
         transform.localScale = newScale;
         transform.position = pos;
 
+        float lastSize = newScale.x;
         newScale.x += speed * Time.deltaTime;
-        pos.y -= (speed * 1.5f) * Time.deltaTime;
-        // Position is not clamped, so pos can keep drifting after scale hits a limit.
         newScale.x = Mathf.Clamp(newScale.x,minSize, maxSize);
+        // Position follows the clamped scale, so it stops where the scale stops.
+        pos.y -= (newScale.x - lastSize) * 1.5f;
     }
 
     public void ResetThis()
