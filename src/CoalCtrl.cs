@@ -94,7 +94,7 @@ public class CoalCtrl : EnemyObject
             smallCoal.GetComponent<CoalCtrl>().speed = speed * 0.8f * 2;
             smallCoal.GetComponent<CoalCtrl>().startPos = this.transform.position;
             smallCoal.GetComponent<CoalCtrl>().endPos = new Vector2(this.transform.position.x + (dir * height), -15f);
-            smallCoal.GetComponent<CoalCtrl>().middlePos = new Vector2((this.transform.position.x + endPos.x) / 3f * 2, this.transform.position.y + height);
+            smallCoal.GetComponent<CoalCtrl>().middlePos = new Vector2(this.transform.position.x + (smallCoal.GetComponent<CoalCtrl>().endPos.x - this.transform.position.x) / 3f * 2, this.transform.position.y + height);
 
             smallCoal.SetActive(true);
         }

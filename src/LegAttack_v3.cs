@@ -53,6 +53,7 @@ public class LegAttack_v3 : MonoBehaviour
             StopCoroutine(curCor);
 
         isSpawn = false;
+        count = 0;
 
         GameObject[] legs = GameObject.FindGameObjectsWithTag("Leg_v3");
 

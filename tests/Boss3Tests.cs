@@ -352,4 +352,43 @@ public class Boss3Tests : EngineTest
         Assert.Equal(890, boss.curHp);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void ABigCoalShotDownSplitsIntoPiecesArcingTowardTheirOwnLandingSpots()
+    {
+        Boss3(1);
+        Host.Frame();
+        SelectSpawnCoal rail = boss.trainShake.spawnTr1;
+        rail.isBig = true;
+        rail.SelectShoot();
+        Host.Run(0.5f);
+        CoalCtrl big = Object.FindObjectOfType<CoalCtrl>();
+        Assert.True(big.isBig);
+
+        big.Take_Damage(100);
+        CoalCtrl[] pieces = Object.FindObjectsOfType<CoalCtrl>();
+        Assert.Equal(4, pieces.Length);
+        Assert.All(pieces, c => Assert.InRange(c.middlePos.x, Math.Min(c.startPos.x, c.endPos.x), Math.Max(c.startPos.x, c.endPos.x)));
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void ALegThrowerStoppedAfterItsSecondLegStillThrowsInPairs()
+    {
+        Boss3(5);
+        Host.Run(0.1f);
+        LegAttack_v3 thrower = boss.legAttack_V3;
+        AudioClip throwClip = thrower.bird3Sound = new AudioClip();
+        thrower.PlayPattern();
+        Host.Run(1.5f);
+        Assert.Equal(2, thrower.audioSource.oneShots.Count(c => c == throwClip));
+
+        thrower.StopPattern();
+        thrower.RePlayPattern();
+        Host.Run(2.8f);
+        Assert.Equal(4, thrower.audioSource.oneShots.Count(c => c == throwClip));
+        Host.Run(1.4f);
+        Assert.Equal(5, thrower.audioSource.oneShots.Count(c => c == throwClip));
+        Assert.Empty(Host.exceptions);
+    }
 }
