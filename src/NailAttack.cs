@@ -62,15 +62,15 @@ public class NailAttack : MonoBehaviour
             obj.SetActive(true);
         }
         yield return new WaitForSeconds(nailTerm);
-        // Only the first wave chains the second one. The second wave reaches 2 and stops the
-        // chain.
+        // Only the first wave chains the second one and ends there. The second wave reaches 2 and
+        // stops the chain.
         if (count == 1)
         {
             PlayPattern();
+            yield break;
         }
         yield return new WaitForSeconds(5.0f);
-        // Only the second wave's coroutine resets the count to 0. The first wave's coroutine sees
-        // 2 or 0 here and does nothing.
+        // Only the second wave's coroutine gets here, plays the end and resets the count to 0.
         if (count == 2)
         {
             // 애니메이션 재생

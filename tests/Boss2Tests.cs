@@ -218,4 +218,26 @@ public class Boss2Tests : EngineTest
         Assert.False(boss.onPattern);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void TheNailPatternEndsFiveSecondsAfterItsSecondWave()
+    {
+        Build();
+        GameObject nail = Boss1Tests.Prefab("Nail", "Untagged", new Vector2(0.3f, 2), typeof(NailCtrl));
+        for (int i = 0; i < 2; i++) pool.PushToPool("NailAttack", Object.Instantiate(nail));
+        NailAttack nails = boss.nailAttack;
+        (nails.nailCount, nails.nailTerm, nails.sideDistance, nails.audioSource) = (1, 1, 6, nails.gameObject.AddComponent<AudioSource>());
+        Host.Frame();
+
+        Boss1Tests.AnimEvent(boss, "Stage2_NailAttackPattern");
+        Host.Run(2.1f);
+        Assert.Equal(2, nails.count);
+        Assert.Equal(2, Object.FindObjectsOfType<NailCtrl>().Length);
+        Host.Run(5.5f);
+        Assert.DoesNotContain("NailAttack_End", bossAnim.played);
+        Host.Run(0.5f);
+        Assert.Equal(1, bossAnim.played.Count(p => p == "NailAttack_End"));
+        Assert.Equal(0, nails.count);
+        Assert.Empty(Host.exceptions);
+    }
 }
