@@ -29,11 +29,11 @@ public class HasuinCtrl : MonoBehaviour
 
     public void StopPattern() 
     {
-        for (int i = 0; i < hasuinLaser.Count; i++) 
+        // Walks backwards so RemoveAt does not shift entries still to be visited.
+        for (int i = hasuinLaser.Count - 1; i >= 0; i--)
         {
             ObjectPool.Instance.PushToPool("HasuinLaser", hasuinLaser[i]);
-            // Removing while indexing forward skips the element that shifts into slot i.
-            hasuinLaser.Remove(hasuinLaser[i]);
+            hasuinLaser.RemoveAt(i);
         }
     }
 
@@ -116,6 +116,7 @@ public class HasuinCtrl : MonoBehaviour
         hasuinLaser.transform.localScale = new Vector3(0, 0.26f, 1);
         hasuinLaser.SetActive(true);
         hasuinLaser.GetComponent<LaserCtrl>().Show_Laser(showTime);
+        this.hasuinLaser.Add(hasuinLaser);
     }
 
     void SpawnRedLine() => StartCoroutine(RedLine());

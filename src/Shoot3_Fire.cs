@@ -44,11 +44,12 @@ public class Shoot3_Fire : MonoBehaviour
     }
 
     /// <summary>
-    /// Pools whatever charge, line and laser objects were created, then stops the coroutine.
+    /// Pools whatever charge, line and laser objects are still out, then stops the coroutine.
     /// </summary>
     public void StopPattern()
     {
         isShoot = false;
+        isCheckPlayerPos = true;
         for (int i = redLinelist.Count - 1; i >= 0; i--)
         {
             ObjectPool.Instance.PushToPool("RedLine", redLinelist[i]);
@@ -139,6 +140,8 @@ public class Shoot3_Fire : MonoBehaviour
         yield return new WaitForSeconds(1f);
         ObjectPool.Instance.PushToPool("LaserReady", laserReady);
         ObjectPool.Instance.PushToPool("RedLine", redLine);
+        laserReadylist.Remove(laserReady);
+        redLinelist.Remove(redLine);
         isCheckPlayerPos = false;
         isShoot = true;
         isSlowMove = true;
@@ -179,6 +182,7 @@ public class Shoot3_Fire : MonoBehaviour
         stage4_Boss.onPattern = false;
         laser.transform.parent = null;
         ObjectPool.Instance.PushToPool("Laser", laser);
+        laserlist.Remove(laser);
         isShoot = false;
         isSlowMove = false;
         isCheckPlayerPos = true;

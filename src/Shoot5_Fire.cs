@@ -122,8 +122,7 @@ public class Shoot5_Fire : Bullet
 
         surfaceNormal.Normalize();
 
-        // Vector2.Angle is unsigned, so this always rotates counter-clockwise, whichever side the
-        // normal is on.
-        thisTransform.Rotate(0, 0, Vector2.Angle(thisTransform.up, surfaceNormal));
+        // The signed angle turns the shot's up onto the normal, clockwise or counter-clockwise.
+        thisTransform.Rotate(0, 0, Vector2.SignedAngle(thisTransform.up, surfaceNormal));
     }
 }

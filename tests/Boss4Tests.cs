@@ -263,4 +263,74 @@ public class Boss4Tests : EngineTest
         Assert.Same(killed.gameObject, pool.PopFromPool("Leg_v4"));
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void AFinishedChargedLaserLeavesPoolObjectsInUseElsewhereAloneWhenStopped()
+    {
+        Boss4();
+        boss.isMove = false;
+        boss.gameObject.SetActive(true);
+        boss.arm.SetActive(true);
+        Shoot3_Fire gun3 = boss.phase1_Shoot.shoot3_Fire;
+        gun3.PlayPattern();
+        Host.Run(3f);
+        Assert.False(boss.arm.activeSelf);
+
+        GameObject line = pool.PopFromPool("RedLine"), laser = pool.PopFromPool("Laser");
+        line.SetActive(true);
+        laser.SetActive(true);
+        gun3.StopPattern();
+        Assert.True(line.activeSelf);
+        Assert.True(laser.activeSelf);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void StoppingTheMinionsReturnsTheLaserAMovingCasterFired()
+    {
+        StaticData.Instance.NewRun();
+        Scenes.Make("Ground", null, g => { g.transform.position = new Vector3(0, -0.5f); Scenes.Box(g, new Vector2(60, 1)); });
+        player = Scenes.Player(new Vector3(0, 1));
+        GameObject caster = Host.Prefab("HaSuIn", typeof(SpriteRenderer), typeof(HasuinCtrl)), laser = Host.Prefab("HasuinLaser", typeof(SpriteRenderer), typeof(LaserCtrl));
+        caster.tag = "HaSuIn";
+        caster.GetComponent<HasuinCtrl>().laserSpawnTr = new[] { Scenes.Make("Up", caster.transform, null).transform, Scenes.Make("Down", caster.transform, null).transform };
+        laser.GetComponent<LaserCtrl>().laserName = "HasuinLaser";
+        pool = Boss3Tests.Pool(caster, laser);
+        HaSuInSpawn spawn = Scenes.Make<HaSuInSpawn>("HaSuInSpawn", s => s.canPlay = true);
+
+        GameObject minion = pool.PopFromPool("HaSuIn");
+        minion.transform.position = new Vector3(-6, 4);
+        minion.SetActive(true);
+        minion.GetComponent<HasuinCtrl>().HaSuIn_Setting(0);
+        for (int i = 0; i < 100 && Object.FindObjectOfType<LaserCtrl>() == null; i++) Host.Frame();
+        LaserCtrl shot = Object.FindObjectOfType<LaserCtrl>();
+        Assert.Same(minion.transform, shot.transform.parent.parent);
+
+        spawn.StopPattern();
+        Assert.False(minion.activeSelf);
+        Assert.Same(pool.transform, shot.transform.parent);
+        Assert.Same(shot.gameObject, pool.PopFromPool("HasuinLaser"));
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void ACrawlingShotTiltedOffTheFloorTurnsBackOntoIt()
+    {
+        Scenes.Make("Ground", null, g =>
+        {
+            (g.tag, g.transform.position) = ("Floor", new Vector3(0, -0.5f));
+            Scenes.Box(g, new Vector2(20, 1));
+            g.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        });
+        Transform shot = Scenes.Make("Shot", null, g =>
+        {
+            (g.transform.position, g.transform.eulerAngles) = (new Vector3(0, 0.1f), new Vector3(0, 0, 30));
+            Scenes.Box(g, new Vector2(0.2f, 0.2f));
+            (g.GetComponent<Shoot5_Fire>().speed, g.GetComponent<Shoot5_Fire>().crawlSpeed) = (0, 0);
+        }, typeof(Rigidbody2D), typeof(Animator), typeof(Shoot5_Fire)).transform;
+
+        Host.Run(0.2f);
+        Assert.InRange(Vector2.Angle(shot.up, Vector2.up), 0f, 1f);
+        Assert.Empty(Host.exceptions);
+    }
 }
