@@ -67,11 +67,11 @@ public class BubbleCtrl : EnemyObject
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.tag.Equals("Player"))
+        if (other.tag.Equals("Player") && !isDie)
         {
             other.GetComponent<PlayerStatus>().Hit(damage, true);
-            // A touch runs Die without setting isDie, so the bubble keeps moving while its Die
-            // animation plays.
+            // A touch kills the bubble as damage does, so it stops while its Die animation plays.
+            isDie = true;
             Die();
         }
     }

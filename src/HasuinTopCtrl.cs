@@ -114,6 +114,7 @@ public class HasuinTopCtrl : MonoBehaviour
         laser1.transform.localScale = new Vector3(0f, 0.26f, 1f);
         laser1.SetActive(true);
         laser1.GetComponent<LaserCtrl>().Show_Laser(showTime);
+        hasuinLaser.Add(laser1);
     }
     
     private void OnTriggerEnter2D(Collider2D other)

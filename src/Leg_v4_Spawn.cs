@@ -32,6 +32,7 @@ public class Leg_v4_Spawn : MonoBehaviour
 
     public void StopPattern()
     {
+        StopAllCoroutines();
         GameObject[] legs = GameObject.FindGameObjectsWithTag("Leg_v4");
 
         for(int i = 0; i < legs.Length; ++i)

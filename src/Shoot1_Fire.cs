@@ -35,6 +35,7 @@ public class Shoot1_Fire : MonoBehaviour
 
     public void StopPattern()
     {
+        isShoot = false;
         if (curCor != null)
         {
             StopCoroutine(curCor);

@@ -41,11 +41,13 @@ public class ShootWeb : MonoBehaviour
 
     private void Update()
     {
-        // The H key starts the pattern directly.
+        // A test key: in the editor, H starts the pattern directly; the game build leaves it out.
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.H))
         {
             PlayPattern();
         }
+#endif
     }
     public void PlayPattern()
     {

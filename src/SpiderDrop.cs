@@ -20,6 +20,7 @@ public class SpiderDrop : MonoBehaviour
 
     int beforeNum;
     bool isPhase3;
+    float originTerm;
 
     Coroutine curCor;
     public AudioSource audioSource;
@@ -29,6 +30,7 @@ public class SpiderDrop : MonoBehaviour
     {
         // -1 marks that no side was used yet, so the first drop picks a side at random.
         beforeNum = -1;
+        originTerm = patternTerm;
     }
 
     public void PlayPattern()
@@ -89,6 +91,7 @@ public class SpiderDrop : MonoBehaviour
                     count = 0;
                     beforeNum = -1;
                     waitTime = 0.5f;
+                    patternTerm = originTerm;
                 }
 
                 else

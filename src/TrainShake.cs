@@ -72,6 +72,7 @@ public class TrainShake : MonoBehaviour
                     selectTr.isBig = true;
                     return selectTr;
                 }
+                selectTr.isBig = false;
             }
         }
 
