@@ -33,12 +33,12 @@ public class Stage1_Boss_SceneCtrl : MonoBehaviour
     private float startTime = 2f;
     private float animSync = 2f;
 
-    private void Start()
+    private void Awake()
     {
         player = GameObject.FindWithTag("Player");
         stage1_Boss = GetComponent<Stage1_Boss>();
-        // The boss's references are copied in Start, so the boss must have set them before this
-        // runs.
+        // The boss's references are copied in Awake, so they are set before the boss's Start
+        // calls StartScene, whichever Start runs first.
         boss_Anim = stage1_Boss.boss_Anim;
         boss_Audio = stage1_Boss.audioSource;
         roarSound = stage1_Boss.roarSound;

@@ -19,7 +19,7 @@ public class Stage2_Boss_SceneCtrl : MonoBehaviour
     public float amount;
     public float shakeTime;
 
-    private void Start()
+    private void Awake()
     {
         player = GameObject.FindWithTag("Player");
         stage2_Boss = GetComponent<Stage2_Boss>();

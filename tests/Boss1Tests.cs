@@ -405,4 +405,24 @@ public class Boss1Tests : EngineTest
         Assert.Equal(0f, endImage.color.a);
         Assert.Empty(Host.exceptions);
     }
+
+    /// <summary>The first frame with the scene control switched off: Unity orders no Starts, and here the boss's runs first.</summary>
+    internal static void BossStartsFirst(MonoBehaviour sceneCtrl)
+    {
+        sceneCtrl.enabled = false;
+        Host.Frame();
+        sceneCtrl.enabled = true;
+    }
+
+    [Fact]
+    public void TheIntroRunsWhenTheBossStartsBeforeItsSceneControl()
+    {
+        Build();
+        BossStartsFirst(boss.GetComponent<Stage1_Boss_SceneCtrl>());
+        Assert.Contains("CutScene_Start", bossAnim.played);
+        Assert.False(player.GetComponent<PlayerMove>().enabled);
+        Host.Run(4.1f);
+        Assert.Contains(roar, bossAudio.oneShots);
+        Assert.Empty(Host.exceptions);
+    }
 }

@@ -218,4 +218,15 @@ public class Boss2Tests : EngineTest
         Assert.False(boss.onPattern);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void TheIntroRunsWhenTheBossStartsBeforeItsSceneControl()
+    {
+        Build();
+        Boss1Tests.BossStartsFirst(boss.GetComponent<Stage2_Boss_SceneCtrl>());
+        Assert.False(player.GetComponent<PlayerMove>().enabled);
+        Host.Run(1.5f);
+        Assert.Equal(0f, player.transform.position.x);
+        Assert.Empty(Host.exceptions);
+    }
 }
