@@ -167,6 +167,7 @@ public class BossMgr : EnemyObject
             isDie = true;
             Debug.Log("Die");
             Die();
+            return;
         }
 
         // Every threshold is used up, so no further rage phases.

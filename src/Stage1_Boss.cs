@@ -95,6 +95,7 @@ public class Stage1_Boss : EnemyObject
             // Achievement progress is reported as 100 percent, that is, complete.
             Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", 100, null);
             Stage1_Die();
+            return;
         }
 
         // phaseHP_Key[phaseCount - 1] is the next threshold as a fraction of maxHp, so phaseCount

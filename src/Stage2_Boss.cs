@@ -64,14 +64,14 @@ public class Stage2_Boss : EnemyObject
         base.Take_Damage(damage);
         curHp -= damage;
         hpBarImage.fillAmount = (float)curHp / (float)maxHp;
-        // Death does not return early. The phase check below still runs, so a killing blow can
-        // also set onRage.
+        // Death returns early, so a killing blow does not also start a rage.
         if (curHp <= 0)
         {
             isDie = true;
             Debug.Log("Die");
             Social.ReportProgress("ACHIEVEMENT_ID_STAGE2_CLEAR", 100.0, null);
             Stage2_Die();
+            return;
         }
 
         // Phase 관련

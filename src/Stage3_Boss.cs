@@ -119,6 +119,7 @@ public class Stage3_Boss : EnemyObject
             Debug.Log("Die");
             Social.ReportProgress("ACHIEVEMENT_ID_STAGE3_CLEAR", 100.0, null);
             Stage3_Die();
+            return;
         }
 
         // As in stage 2: no phase step after the last key, and the key index is phaseCount - 1.

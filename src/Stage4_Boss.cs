@@ -258,6 +258,7 @@ public class Stage4_Boss : EnemyObject
             isDie = true;
             Debug.Log("Die");
             Stage4_Die();
+            return;
         }
         //페이즈 키 배열의 길이가 보스 위상 수보다 작으면 반환
         if(phaseHP_Key.Length < phaseCount) 

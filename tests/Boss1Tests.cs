@@ -425,4 +425,16 @@ public class Boss1Tests : EngineTest
         Assert.Contains(roar, bossAudio.oneShots);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void AKillingHitPastTheRageKeyRoarsNoRageOverTheEnd()
+    {
+        Build();
+        Host.Run(6.2f);
+        boss.Take_Damage(1000);
+        Assert.True(boss.isDie);
+        Assert.False(boss.onRage);
+        Assert.DoesNotContain("Stage1_RageRoar", bossAnim.played);
+        Assert.DoesNotContain(rageClip, bossAudio.oneShots);
+    }
 }

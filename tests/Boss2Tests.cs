@@ -229,4 +229,14 @@ public class Boss2Tests : EngineTest
         Assert.Equal(0f, player.transform.position.x);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void AKillingHitPastAnHpKeyKeepsTheDeathAnimation()
+    {
+        Build();
+        Intro();
+        boss.Take_Damage(1000);
+        Assert.False(boss.onRage);
+        Assert.Equal("Die", bossAnim.played.Last());
+    }
 }
