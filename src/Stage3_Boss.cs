@@ -73,11 +73,11 @@ public class Stage3_Boss : EnemyObject
             case 1:
 
                 // An audio manager is created only if none exists already. The stage number is set
-                // on the prefab asset, not on the new instance.
+                // on the prefab first, so the new instance's Awake picks stage 3's music.
                 if (GameObject.FindWithTag("AudioMgr") == null)
                 {
-                    Instantiate(audioMgr);
                     audioMgr.GetComponent<SoundMgr>().stageNumber = 3;
+                    Instantiate(audioMgr);
                 }
 
                 for (int i = 0; i < rens.Length; i++)

@@ -352,4 +352,15 @@ public class Boss3Tests : EngineTest
         Assert.Equal(890, boss.curHp);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void PhaseOneMakesItsMusicManagerForStageThree()
+    {
+        Boss3(1);
+        SoundMgr prefab = boss.audioMgr.GetComponent<SoundMgr>();
+        prefab.stageNumber = 1;                     // the music prefab as set up for the first stage
+        Host.Frame();
+        Assert.Equal(3, SoundMgr.Instance.stageNumber);
+        Assert.Same(prefab.bgm[2], SoundMgr.Instance.audioSource.clip);
+    }
 }
