@@ -114,7 +114,7 @@ public class BossMgr : EnemyObject
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.E))
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }

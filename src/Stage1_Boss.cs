@@ -281,8 +281,9 @@ public class Stage1_Boss : EnemyObject
 
     protected override void Update()
     {
-        // Keyboard shortcuts: E deals 300 damage, and 1 to 3 start a pattern at once.
-        if (Input.GetKeyDown(KeyCode.E))
+        // Keyboard shortcuts: E deals 300 damage on a test boss only, and 1 to 3 start a pattern
+        // at once.
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }

@@ -426,8 +426,8 @@ public class Stage3_Boss : EnemyObject
     protected override void Update()
     {
 
-        // Pressing E deals 300 damage directly.
-        if (Input.GetKeyDown(KeyCode.E))
+        // On a test boss, pressing E deals 300 damage directly.
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }

@@ -85,13 +85,13 @@ public class Stage4_Boss : EnemyObject
 
     protected override void Update()
     {
-        if (Input.GetKeyDown(KeyCode.E))
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }
 
-        // Checked after the E key so the debug damage still applies, but Take_Damage itself
-        // ignores hits once isDie is set.
+        // Checked after the E key so the debug damage on a test boss still applies, but
+        // Take_Damage itself ignores hits once isDie is set.
         if(isDie) return;
 
         if(isJump) return;

@@ -363,4 +363,17 @@ public class Boss3Tests : EngineTest
         Assert.Equal(3, SoundMgr.Instance.stageNumber);
         Assert.Same(prefab.bgm[2], SoundMgr.Instance.audioSource.clip);
     }
+
+    [Fact]
+    public void TheEKeyLeavesABossMgrUnhurt()
+    {
+        StageInfo info = Scenes.Make<StageInfo>("StageInfo", s => s.stage = new System.Collections.Generic.List<Stage>
+            { new Stage(), new Stage(), new Stage { bossMaxHP = 2000, bossPhaseHP_key = new int[0] } });
+        BossMgr mgr = Scenes.Make<BossMgr>("Boss", m => { m.stageInfo = info; m.bossStageNumber = 3; m.hpBarImage = Scenes.Make<Image>("HpBar"); });
+        Host.Frame();
+        Input.SetKey(KeyCode.E, true);
+        Host.Frame();
+        Assert.Equal(2000, mgr.curHP);
+        Assert.Empty(Host.exceptions);
+    }
 }
