@@ -263,7 +263,7 @@ public class Stage4_Boss_Anim : MonoBehaviour
         // Step is fixed from the first frame's deltaTime; alpha is pushed up by 1 each frame so
         // the sprite stays opaque.
         float colorNum = 0.1f * Time.deltaTime;
-        while (endingBossRen.color.r != 1) 
+        while (endingBossRen.color.r < 1) 
         {
             endingBossRen.color += new Color(colorNum, colorNum, colorNum, 1);
             yield return null;            
