@@ -114,7 +114,7 @@ public class BossMgr : EnemyObject
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.E))
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }
@@ -167,6 +167,7 @@ public class BossMgr : EnemyObject
             isDie = true;
             Debug.Log("Die");
             Die();
+            return;
         }
 
         // Every threshold is used up, so no further rage phases.

@@ -95,6 +95,7 @@ public class Stage1_Boss : EnemyObject
             // Achievement progress is reported as 100 percent, that is, complete.
             Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", 100, null);
             Stage1_Die();
+            return;
         }
 
         // phaseHP_Key[phaseCount - 1] is the next threshold as a fraction of maxHp, so phaseCount
@@ -280,8 +281,9 @@ public class Stage1_Boss : EnemyObject
 
     protected override void Update()
     {
-        // Keyboard shortcuts: E deals 300 damage, and 1 to 3 start a pattern at once.
-        if (Input.GetKeyDown(KeyCode.E))
+        // Keyboard shortcuts: E deals 300 damage on a test boss only, and 1 to 3 start a pattern
+        // at once.
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }

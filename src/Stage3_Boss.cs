@@ -73,11 +73,11 @@ public class Stage3_Boss : EnemyObject
             case 1:
 
                 // An audio manager is created only if none exists already. The stage number is set
-                // on the prefab asset, not on the new instance.
+                // on the prefab first, so the new instance's Awake picks stage 3's music.
                 if (GameObject.FindWithTag("AudioMgr") == null)
                 {
-                    Instantiate(audioMgr);
                     audioMgr.GetComponent<SoundMgr>().stageNumber = 3;
+                    Instantiate(audioMgr);
                 }
 
                 for (int i = 0; i < rens.Length; i++)
@@ -119,6 +119,7 @@ public class Stage3_Boss : EnemyObject
             Debug.Log("Die");
             Social.ReportProgress("ACHIEVEMENT_ID_STAGE3_CLEAR", 100.0, null);
             Stage3_Die();
+            return;
         }
 
         // As in stage 2: no phase step after the last key, and the key index is phaseCount - 1.
@@ -425,8 +426,8 @@ public class Stage3_Boss : EnemyObject
     protected override void Update()
     {
 
-        // Pressing E deals 300 damage directly.
-        if (Input.GetKeyDown(KeyCode.E))
+        // On a test boss, pressing E deals 300 damage directly.
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }

@@ -85,13 +85,13 @@ public class Stage4_Boss : EnemyObject
 
     protected override void Update()
     {
-        if (Input.GetKeyDown(KeyCode.E))
+        if (isTest && Input.GetKeyDown(KeyCode.E))
         {
             Take_Damage(300);
         }
 
-        // Checked after the E key so the debug damage still applies, but Take_Damage itself
-        // ignores hits once isDie is set.
+        // Checked after the E key so the debug damage on a test boss still applies, but
+        // Take_Damage itself ignores hits once isDie is set.
         if(isDie) return;
 
         if(isJump) return;
@@ -258,6 +258,7 @@ public class Stage4_Boss : EnemyObject
             isDie = true;
             Debug.Log("Die");
             Stage4_Die();
+            return;
         }
         //페이즈 키 배열의 길이가 보스 위상 수보다 작으면 반환
         if(phaseHP_Key.Length < phaseCount) 

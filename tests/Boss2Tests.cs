@@ -240,4 +240,25 @@ public class Boss2Tests : EngineTest
         Assert.Equal(0, nails.count);
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void TheIntroRunsWhenTheBossStartsBeforeItsSceneControl()
+    {
+        Build();
+        Boss1Tests.BossStartsFirst(boss.GetComponent<Stage2_Boss_SceneCtrl>());
+        Assert.False(player.GetComponent<PlayerMove>().enabled);
+        Host.Run(1.5f);
+        Assert.Equal(0f, player.transform.position.x);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void AKillingHitPastAnHpKeyKeepsTheDeathAnimation()
+    {
+        Build();
+        Intro();
+        boss.Take_Damage(1000);
+        Assert.False(boss.onRage);
+        Assert.Equal("Die", bossAnim.played.Last());
+    }
 }

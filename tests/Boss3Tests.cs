@@ -391,4 +391,28 @@ public class Boss3Tests : EngineTest
         Assert.Equal(5, thrower.audioSource.oneShots.Count(c => c == throwClip));
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void PhaseOneMakesItsMusicManagerForStageThree()
+    {
+        Boss3(1);
+        SoundMgr prefab = boss.audioMgr.GetComponent<SoundMgr>();
+        prefab.stageNumber = 1;                     // the music prefab as set up for the first stage
+        Host.Frame();
+        Assert.Equal(3, SoundMgr.Instance.stageNumber);
+        Assert.Same(prefab.bgm[2], SoundMgr.Instance.audioSource.clip);
+    }
+
+    [Fact]
+    public void TheEKeyLeavesABossMgrUnhurt()
+    {
+        StageInfo info = Scenes.Make<StageInfo>("StageInfo", s => s.stage = new System.Collections.Generic.List<Stage>
+            { new Stage(), new Stage(), new Stage { bossMaxHP = 2000, bossPhaseHP_key = new int[0] } });
+        BossMgr mgr = Scenes.Make<BossMgr>("Boss", m => { m.stageInfo = info; m.bossStageNumber = 3; m.hpBarImage = Scenes.Make<Image>("HpBar"); });
+        Host.Frame();
+        Input.SetKey(KeyCode.E, true);
+        Host.Frame();
+        Assert.Equal(2000, mgr.curHP);
+        Assert.Empty(Host.exceptions);
+    }
 }
