@@ -41,13 +41,11 @@ public class ShootWeb : MonoBehaviour
 
     private void Update()
     {
-        // A test key: in the editor, H starts the pattern directly; the game build leaves it out.
-#if UNITY_EDITOR
-        if (Input.GetKeyDown(KeyCode.H))
+        // On a test boss, the H key starts the pattern directly.
+        if (stage2_Boss.isTest && Input.GetKeyDown(KeyCode.H))
         {
             PlayPattern();
         }
-#endif
     }
     public void PlayPattern()
     {
