@@ -95,7 +95,8 @@ public class Robot2Move : BlackColor
         }
         else if(!isRight&&!goAttack)
         {
-               transform.Translate(Vector2.left * moveSpeed * Time.deltaTime);
+               // Turned half about y, so local left would be the world's right.
+               transform.Translate(Vector2.left * moveSpeed * Time.deltaTime, Space.World);
         }
         else if(isRight&&!goAttack)
         {
@@ -187,9 +188,11 @@ public class Robot2Move : BlackColor
             attackTarget = player.position;
             isFind = true;
         }
-        else if(distanceTarget<=attackRange&&!goAttack&&inAngle)
+        else if(distanceTarget<=attackRange&&inAngle)
         {
-            GoAttack();
+            // A dash under way keeps going and is not started again.
+            if(!goAttack)
+                GoAttack();
         }
         else
         {
@@ -244,6 +247,7 @@ public class Robot2Move : BlackColor
         // one more second.
         isFind = true;
         isAttack = false;
+        attackTarget = player.position;
         yield return new WaitForSeconds(1f);
         goAttack = false;
         target = movePoints[index].position;
@@ -270,7 +274,7 @@ public class Robot2Move : BlackColor
         {
             isRight = true;
             Quaternion rot = transform.rotation;
-            rot.y = 0f;
+            rot.eulerAngles = new Vector3(rot.eulerAngles.x, 0f, rot.eulerAngles.z);
             transform.rotation = rot;
 
         }
@@ -278,7 +282,7 @@ public class Robot2Move : BlackColor
         {
             isRight = false;
             Quaternion rot = transform.rotation;
-            rot.y = 180f;
+            rot.eulerAngles = new Vector3(rot.eulerAngles.x, 180f, rot.eulerAngles.z);
             transform.rotation = rot;
         }
     }

@@ -339,4 +339,63 @@ public class EnemyTests : EngineTest
         Assert.True(wall.transform.position.y <= 0);
         Assert.Empty(Host.exceptions);
     }
+
+    /// <summary>A dashing robot with its muzzle, shell pool and two waypoints, at 4 and 20.</summary>
+    static Robot2Move Robot2(float x)
+    {
+        Scenes.Make<MonsterSound>("MonsterSound", m => m.sounds = new AudioClip[0]);
+        Pool("Cannon", Host.Prefab("Cannon", typeof(Cannon)), 0);
+        Robot2Move robot = null;
+        Scenes.Make("RobotGroup", null, go =>
+        {
+            robot = Scenes.Make("Robot", go.transform, r =>
+            {
+                r.transform.position = new Vector3(x, 1.5f);
+                r.GetComponent<Rigidbody2D>().gravityScale = 0;
+                r.GetComponent<ColorController>().isBlack = r.GetComponent<ColorController>().isMonster = true;
+                var m = r.GetComponent<Robot2Move>();
+                (m.moveSpeed, m.findRange, m.attackRange, m.fastSpeed, m.attackTime, m.ballSpeed) = (2, 2, 6, 50, 0.5f, 5);
+                m.attack = Scenes.Make("Muzzle", r.transform, null);
+            }, typeof(Rigidbody2D), typeof(KnuckBackDamage), typeof(ColorController), typeof(Robot2Move), typeof(BlackColor), typeof(WhiteColor),
+               typeof(Animator), typeof(SpriteRenderer), typeof(AudioSource), typeof(SoundController)).GetComponent<Robot2Move>();
+            Scenes.Make("Point", go.transform, p => p.transform.position = new Vector3(4, 1.5f));
+            Scenes.Make("Point", go.transform, p => p.transform.position = new Vector3(20, 1.5f));
+        });
+        return robot;
+    }
+
+    [Fact]
+    public void ADashingRobotWalksLeftTowardAWaypointOnItsLeft()
+    {
+        Stage(new Vector3(-20, 1.5f));
+        Robot2Move robot = Robot2(12);
+        Host.Run(1f);
+        Assert.Equal(10f, robot.transform.position.x, 1);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void ARobotWindsUpOneDashAndStopsAtItsWaypoint()
+    {
+        Stage(new Vector3(8, 1.5f));
+        Robot2Move robot = Robot2(12);
+        Host.Run(0.9f);
+        Assert.Equal(12f, robot.transform.position.x, 2);
+        Host.Run(1.1f);
+        Assert.InRange(robot.transform.position.x, 3f, 5f);
+        Assert.Equal(Vector2.zero, robot.GetComponent<Rigidbody2D>().velocity);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void ARobotShootsAtThePlayerWhenItsDashEnds()
+    {
+        Stage(new Vector3(8, 1.5f));
+        Robot2(12);
+        Host.Run(3.5f);
+        Cannon[] shells = Object.FindObjectsOfType<Cannon>();
+        Assert.NotEmpty(shells);
+        Assert.All(shells, s => Assert.Equal(new Vector2(8, 1.5f), s.player));
+        Assert.Empty(Host.exceptions);
+    }
 }
