@@ -71,7 +71,8 @@ public class BlackBee : BlackColor
                 CheckPlayer();
                 timeCheck = 0;
             }
-            else
+            // The attack plays through the first half of the wait before the bee moves again.
+            else if (timeCheck >= attackTime / 2)
             {
                 // 무빙 애니메이션 실행
                 thisAni.Play("Move");

@@ -75,10 +75,11 @@ public class BlackBoard : BlackColor
         Vector3 newTarget = player.position;
         // 땅과 같은 선상에 없으면 (노블랙) 노블랙의 위치보다 쁠라쓰 마이너스 1까지의 높이 까지만 간다
         float height =Mathf.Abs(newTarget.y - transform.position.y);
-        // A player one or more units above or below is ignored, and speed drops to patrol speed.
+        // A player one or more units above or below is ignored: the board patrols at patrol speed.
         if (height >= 1)
         {
             currentSpeed = moveSpeed;
+            PatrolMonster();
             return;
         }
         // 플레이어와 현재 위치를 비교한다
@@ -96,8 +97,7 @@ public class BlackBoard : BlackColor
             target = movePoints[index].position;
             currentSpeed = moveSpeed;
         }
-        // Reached only when heights are close, so patrol points do not advance while the player is
-        // far above or below.
+        CheckFlipX();
         PatrolMonster();
     }
 

@@ -20,8 +20,8 @@ public class FindPlayer : MonoBehaviour
 
 
 
-         // The second argument is used as the ray direction, not a target point.
-         RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, collision.transform.position, 100f, ~(1 << LayerMask.NameToLayer("Cam")));
+         // The second argument is the ray direction, from here toward the player.
+         RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, collision.transform.position - transform.position, 100f, ~(1 << LayerMask.NameToLayer("Cam")));
 
 
 

@@ -23,6 +23,7 @@ public class FireBallCtrl : EnemyObject
         curHp = maxHp;
         isDie = false;
         isMove = true;
+        GetComponent<SpriteRenderer>().enabled = true;
 	}
 	
 	protected override void Update () 
@@ -40,7 +41,8 @@ public class FireBallCtrl : EnemyObject
 	
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if(other.CompareTag("Player"))
+        // A ball hidden at the wall touches no one.
+        if(other.CompareTag("Player") && isMove)
         {
             other.GetComponent<PlayerStatus>().Hit(damage, true);
 			isMove = false;

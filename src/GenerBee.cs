@@ -17,8 +17,13 @@ public class GenerBee : BlackColor
     void Start()
     {
         thisRander = GetComponent<SpriteRenderer>();
-        startPos = transform.position;
         playerPos = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+    }
+
+    // A pooled bee comes back at a new spawn point, so the point is taken on each enable.
+    private void OnEnable()
+    {
+        startPos = transform.position;
     }
 
     // Update is called once per frame

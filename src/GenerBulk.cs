@@ -54,14 +54,13 @@ public class GenerBulk : BlackColor
                 break;
         }
 
-        bee.gameObject.SetActive(true);
-
         float rand = Random.Range(-1f, 1f);
         float rand2 = Random.Range(-1f, 1f);
 
         // Places the bee at a random offset of up to one unit on each axis from the hive.
         bee.transform.position = new Vector3(this.transform.position.x + rand2, this.transform.position.y + rand);
-        
+        bee.gameObject.SetActive(true);
+
         beeList.Add(bee);
     }
 

@@ -398,4 +398,109 @@ public class EnemyTests : EngineTest
         Assert.All(shells, s => Assert.Equal(new Vector2(8, 1.5f), s.player));
         Assert.Empty(Host.exceptions);
     }
+
+    [Fact]
+    public void ABlackBeeShowsItsAttackBeforeMovingAgain()
+    {
+        Stage(new Vector3(0, 1.5f));
+        Pool("BeeAttack", Host.Prefab("BeeAttack", typeof(BeeAttack)), 0);
+        Animator anim = null;
+        Scenes.Make("BeeGroup", null, go =>
+        {
+            anim = Scenes.Make("Bee", go.transform, b =>
+            {
+                b.transform.position = new Vector3(3, 4.5f);
+                (b.GetComponent<BlackBee>().moveSpeed, b.GetComponent<BlackBee>().findRange, b.GetComponent<BlackBee>().attackTime) = (1, 10, 1);
+            }, typeof(BlackBee), typeof(Animator), typeof(SpriteRenderer)).GetComponent<Animator>();
+            Scenes.Make("Point", go.transform, p => p.transform.position = new Vector3(5, 4.5f));
+        });
+        Host.Run(1.1f);
+        Assert.NotNull(Object.FindObjectOfType<BeeAttack>());
+        Assert.Equal("Attack", anim.played.Last());
+        Host.Run(0.5f);
+        Assert.Equal("Move", anim.played.Last());
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void ASightCheckCastsItsRayTowardThePlayer()
+    {
+        Stage(new Vector3(3, 1.5f));
+        Scenes.Make("Sight", null, go => { go.transform.position = new Vector3(0, 5); Scenes.Box(go, new Vector2(20, 20), true); }, typeof(FindPlayer));
+        var log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        Debug.toConsole = true;
+        try { Host.Run(0.1f); }
+        finally { System.Console.SetOut(console); Debug.toConsole = false; }
+        Assert.Contains("Player", log.ToString().Split('\n').Select(l => l.Trim()));
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void AReusedBeeChasesFromItsNewSpawnPoint()
+    {
+        Stage(new Vector3(0, 1.5f));
+        ObjectPool pool = Pool("Bee1", Host.Prefab("Bee1", typeof(GenerBee), typeof(SpriteRenderer)), 1);
+        GameObject Spawn(Vector3 at)
+        {
+            GameObject b = pool.PopFromPool("Bee1", null);
+            b.transform.position = at;
+            b.GetComponent<GenerBee>().moveSpeed = 1;
+            b.SetActive(true);
+            return b;
+        }
+        GameObject bee = Spawn(new Vector3(40, 5));
+        Host.Run(0.1f);
+        bee.SetActive(false);
+        Assert.Same(bee, Spawn(new Vector3(3, 4.5f)));
+        Host.Run(0.2f);
+        Assert.True(bee.transform.position.x < 3 && bee.transform.position.y < 4.5f);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void ABlackBoardPatrolsOnWhileThePlayerIsAboveIt()
+    {
+        Stage(new Vector3(0, 1.5f));
+        Transform board = null;
+        Scenes.Make("BoardGroup", null, go =>
+        {
+            board = Scenes.Make("Board", go.transform, b =>
+            {
+                b.transform.position = new Vector3(4, -3);
+                b.GetComponent<ColorController>().isBlack = true;
+                (b.GetComponent<BlackBoard>().moveSpeed, b.GetComponent<BlackBoard>().findRange) = (2, 5);
+            }, typeof(ColorController), typeof(BlackBoard), typeof(BoarControll), typeof(BlackColor), typeof(WhiteColor), typeof(Animator), typeof(SpriteRenderer)).transform;
+            Scenes.Make("Point", go.transform, p => p.transform.position = new Vector3(2, -3));
+            Scenes.Make("Point", go.transform, p => p.transform.position = new Vector3(8, -3));
+        });
+        Host.Run(2f);
+        Assert.Equal(4f, board.position.x, 0.2);
+        Host.Run(1f);
+        Assert.Equal(6f, board.position.x, 0.2);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void AFireBallHiddenAtTheWallHurtsNoOneAndComesBackInSight()
+    {
+        PlayerStatus player = Stage(new Vector3(0, 1.5f));
+        GameObject prefab = Boss3Tests.Shot("FireBall", typeof(FireBallCtrl));
+        prefab.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        ObjectPool pool = Pool("FireBall", prefab, 1);
+        Scenes.Make("Wall", null, go => { go.tag = "Wall"; go.transform.position = new Vector3(-3, 1.5f); Scenes.Box(go, Vector2.one, true); });
+        GameObject ball = pool.PopFromPool("FireBall");
+        ball.transform.position = new Vector3(-6, 1.5f);
+        ball.SetActive(true);
+        Host.Run(1.2f);
+        Assert.False(ball.GetComponent<SpriteRenderer>().enabled);
+
+        player.transform.position = ball.transform.position;
+        Host.Run(0.2f);
+        Assert.Equal(100f, player.Hp);
+        Host.Run(0.8f);
+        Assert.True(ball.activeSelf && ball.GetComponent<SpriteRenderer>().enabled);
+        Assert.Empty(Host.exceptions);
+    }
 }
