@@ -30,8 +30,8 @@ public class CCTVRotate : MonoBehaviour
 
    {
 
-      // This reads a quaternion component, not an Euler angle, so the sweep starts near zero.
-      thisRotate = transform.rotation.x;
+      // The sweep starts from the placed z angle, read from -180 to 180.
+      thisRotate = transform.eulerAngles.z > 180f ? transform.eulerAngles.z - 360f : transform.eulerAngles.z;
 
    }
 

@@ -59,7 +59,8 @@ public class EnemyObject : MonoBehaviour
     public virtual void Die() { StopCoroutine(damageEffectCor); }
 
     /// <summary>
-    /// Flashes every renderer to dark grey for 0.1 s, then back to black.
+    /// Flashes every renderer to dark grey for 0.1 s, then back to black, or to white for a white
+    /// enemy.
     /// </summary>
     protected IEnumerator Take_DamageEffect()
     {
@@ -72,7 +73,7 @@ public class EnemyObject : MonoBehaviour
 
         for (int i = 0; i < rens.Length; i++)
         {
-            rens[i].color = Color.black;
+            rens[i].color = isWhite ? Color.white : Color.black;
         }
     }
 }

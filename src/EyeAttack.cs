@@ -78,7 +78,7 @@ public class EyeAttack : MonoBehaviour
             Ray2D ray = new Ray2D(thisTransform.position, thisTransform.rotation * pos);
             // Only the Board layer is hit; the Cam and Player exclusion adds nothing beyond that
             // mask.
-            RaycastHit2D[] hits = Physics2D.RaycastAll(thisTransform.position, thisTransform.rotation * pos, range * 2f, ~(LayerMask.GetMask("Cam", "Player")) & LayerMask.GetMask("Board"));
+            RaycastHit2D[] hits = Physics2D.RaycastAll(thisTransform.position, thisTransform.rotation * pos, range, ~(LayerMask.GetMask("Cam", "Player")) & LayerMask.GetMask("Board"));
             Vector2? vector = null;
 
             foreach(RaycastHit2D hit in hits)

@@ -16,9 +16,9 @@ public class EyeRotate : MonoBehaviour
 
 	void Start () 
     {
-        // Overwritten in OnDisable and reset to 0, so only the first enable starts from this
-        // value.
-        thisRotate = transform.rotation.x;
+        // The placed z angle, from -180 to 180. OnDisable resets it to 0, so only the first enable
+        // starts from this value.
+        thisRotate = transform.eulerAngles.z > 180f ? transform.eulerAngles.z - 360f : transform.eulerAngles.z;
 	}
 
     private void OnEnable()

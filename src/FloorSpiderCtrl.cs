@@ -99,6 +99,8 @@ public class FloorSpiderCtrl : EnemyObject
         dir *= -1;
 
         yield return new WaitForSeconds(waitTime);
+        // A spider killed during the wait keeps its death.
+        if (isDie) yield break;
 
         float rotY = dir < 0 ? 180 : 0;
         transform.eulerAngles = new Vector3(0, rotY, 0);
