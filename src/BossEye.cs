@@ -21,7 +21,7 @@ public class BossEye : MonoBehaviour
     PolygonCollider2D coll;
     
 
-    List<Vector2> vertex1 = new List<Vector2>();
+    List<Vector2> vertices = new List<Vector2>();
     List<Vector3> samplePos = new List<Vector3>();
     List<int> tri = new List<int>();
     public int samplings = 10;
@@ -37,20 +37,20 @@ public class BossEye : MonoBehaviour
         samplings = Mathf.Clamp(samplings, 2, 100);
 
         Vector3 vec = Vector3.down * range;
-        Vector3 rotVector1 = new Vector3(0, 0, ang / 2f);
+        Vector3 startAngles = new Vector3(0, 0, ang / 2f);
         // Step between rays, so the fan runs from +ang/2 to -ang/2; with ang 45 and 10 samples
         // each step is 5 degrees.
-        Vector3 rotVector2 = new Vector3(0, 0, -ang / (samplings - 1));
-        Quaternion rot1 = thisTransform.rotation;
-        rot1.eulerAngles = rotVector1;
-        vec = rot1 * vec;
-        rot1.eulerAngles = rotVector2;
+        Vector3 stepAngles = new Vector3(0, 0, -ang / (samplings - 1));
+        Quaternion rot = thisTransform.rotation;
+        rot.eulerAngles = startAngles;
+        vec = rot * vec;
+        rot.eulerAngles = stepAngles;
         // Sample directions are stored in local space once; Update rotates them by the current
         // rotation.
         for (int i = 0; i < samplings; i++)
         {
             samplePos.Add(vec);
-            vec = rot1 * vec;
+            vec = rot * vec;
         }
         // Fan triangulation around vertex 0 (the eye origin): samplings - 1 triangles, each using
         // two neighbouring ray ends.
@@ -64,8 +64,8 @@ public class BossEye : MonoBehaviour
 
     private void Update()
     {
-        vertex1.Clear();
-        vertex1.Add(Vector2.zero);
+        vertices.Clear();
+        vertices.Add(Vector2.zero);
         foreach (Vector3 sample in samplePos)
         {
             Ray2D r = new Ray2D(transform.position, thisTransform.rotation * sample);
@@ -90,28 +90,28 @@ public class BossEye : MonoBehaviour
 
                 // The mesh and collider are in local space, so the world hit point is converted
                 // back.
-                vertex1.Add(thisTransform.InverseTransformPoint(hit2D.Value));
+                vertices.Add(thisTransform.InverseTransformPoint(hit2D.Value));
             }
 
             else
             {
                 // No hit keeps the full-length ray end, already in local space.
-                vertex1.Add(sample);
+                vertices.Add(sample);
             }
         }
         // Vertex order must match tri from Awake: origin first, then one point per sample.
-        coll.points = vertex1.ToArray();
-        mesh.vertices = Convert(vertex1.ToArray());
+        coll.points = vertices.ToArray();
+        mesh.vertices = Convert(vertices.ToArray());
         mesh.triangles = tri.ToArray();
     }
     Vector3[] Convert(Vector2[] vector2s)
     {
-        Vector3[] vector3 = new Vector3[vector2s.Length];
+        Vector3[] vector3s = new Vector3[vector2s.Length];
         for (int i = 0; i < vector2s.Length; i++)
         {
-            vector3[i] = vector2s[i];
+            vector3s[i] = vector2s[i];
         }
-        return vector3;
+        return vector3s;
     }
 
     private void OnTriggerStay2D(Collider2D collision)
