@@ -207,8 +207,8 @@ public class Stage4_Boss : EnemyObject
     
     public void PlayerDirectionCheck() //플레이어 위치에 따른 보스의 각도 전환
     {
-        float temp = playerTr.position.x - transform.position.x > 0 ? 180f : 0f;
-        transform.eulerAngles = new Vector3(0, temp);
+        float y = playerTr.position.x - transform.position.x > 0 ? 180f : 0f;
+        transform.eulerAngles = new Vector3(0, y);
     }
 
     /// <summary>
@@ -369,13 +369,13 @@ public class Stage4_Boss : EnemyObject
 
             for (int j =0; j <360/degree; j++)
             {
-                float ran =  i % 2 == 0 ? 15f : 0;
+                float offset =  i % 2 == 0 ? 15f : 0;
 
                 var bullet = ObjectPool.Instance.PopFromPool("Bullet1");
                 bullet.transform.position = transform.position + new Vector3(0, 1);
                 bullet.transform.eulerAngles = Vector3.zero;
                 bullet.GetComponent<BossBullet>().speed = 7.5f;
-                bullet.transform.Rotate(0, 0, degree * j + ran);
+                bullet.transform.Rotate(0, 0, degree * j + offset);
                 bullet.SetActive(true);
 
             }
@@ -487,8 +487,8 @@ public class Stage4_Boss : EnemyObject
 
         if (other.tag.Equals("Wall")) 
         {
-            float ranDir = transform.eulerAngles.y == 0 ? 180f : 0f;
-            transform.eulerAngles = new Vector3(0, ranDir);
+            float y = transform.eulerAngles.y == 0 ? 180f : 0f;
+            transform.eulerAngles = new Vector3(0, y);
         }
 
         if (other.tag.Equals("Floor")) 
