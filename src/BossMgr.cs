@@ -46,7 +46,7 @@ public class BossMgr : EnemyObject
     public AudioClip clearSound;
     public AudioClip rageSound;
     public GameObject inkWall;
-    private Animator anim_;
+    private Animator bridgeAnim;
 
     [Header("- Stage 2 -")]
     public GameObject wall;
@@ -201,7 +201,7 @@ public class BossMgr : EnemyObject
     private IEnumerator Stage1_CutScene()
     {
         GameObject bridge = ObjectPool.Instance.PopFromPool("Bridge_Stage1");
-        anim_ = bridge.GetComponent<Animator>();
+        bridgeAnim = bridge.GetComponent<Animator>();
         bridge.SetActive(true);
         BlockSpawn.Instance.isSpawn = false;
         player.GetComponent<PlayerMove>().enabled = false;
@@ -214,7 +214,7 @@ public class BossMgr : EnemyObject
         audioSource.PlayOneShot(roarSound);
         // animSync lines the bridge animation up with the roar.
         yield return new WaitForSeconds(animSync);
-        anim_.Play("CutScene_Bridge");
+        bridgeAnim.Play("CutScene_Bridge");
         anim.Play("Stage1_Boss_Idle");
 
         for (int i = 0; i < blocks.Length; i++)
