@@ -13,7 +13,7 @@ public class Stage2_Effect : MonoBehaviour
     }
 
     /// <summary>
-    /// Has no caller in these files; Unity can reach it by name, for example from an animation
+    /// Has no caller in code; Unity can reach it by name, for example from an animation
     /// event.
     /// </summary>
     private void OffEffect()
