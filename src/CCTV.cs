@@ -112,7 +112,7 @@ public class CCTV : MonoBehaviour
 
       // Step angle between rays: with ang 45 and 10 samples each ray turns -5 degrees, so the fan
       // spans from +22.5 to -22.5.
-      Vector3 rightEdge = new Vector3(0.0f, 0.0f, -ang / (samplings - 1));
+      Vector3 stepAngle = new Vector3(0.0f, 0.0f, -ang / (samplings - 1));
 
      
 
@@ -128,7 +128,7 @@ public class CCTV : MonoBehaviour
 
       startOn = true;
 
-     t_rotation.eulerAngles = rightEdge;
+     t_rotation.eulerAngles = stepAngle;
 
       for (int i = 0; i < samplings; i++)
 

@@ -37,18 +37,18 @@ public class EyeAttack : MonoBehaviour
 
         // Rays start pointing down at length range, rotated to +ang/2, then stepped by
         // -ang/(samplings-1); with ang 45 and 10 samples that is 5 degrees apart.
-        Vector3 vector = Vector3.down * range;
-        Vector3 vector2 = new Vector3(0f, 0f, ang/2);
-        Vector3 vector3 = new Vector3(0f, 0f, -1 * ang / (samplings - 1));
-        Quaternion quaternion = thisTransform.rotation;
-        quaternion.eulerAngles = vector2;
-        vector = quaternion * vector;
-        quaternion.eulerAngles = vector3;
+        Vector3 rotPoint = Vector3.down * range;
+        Vector3 leftEdge = new Vector3(0f, 0f, ang/2);
+        Vector3 stepAngle = new Vector3(0f, 0f, -1 * ang / (samplings - 1));
+        Quaternion rotation = thisTransform.rotation;
+        rotation.eulerAngles = leftEdge;
+        rotPoint = rotation * rotPoint;
+        rotation.eulerAngles = stepAngle;
 
         for(int i = 0; i < samplings; ++i)
         {
-            samplePos.Add(vector);
-            vector = quaternion * vector;
+            samplePos.Add(rotPoint);
+            rotPoint = rotation * rotPoint;
         }
 
         // Fan triangles share vertex 0, the eye itself; ray i sits at index i + 1, giving
@@ -79,24 +79,24 @@ public class EyeAttack : MonoBehaviour
             // Only the Board layer is hit; the Cam and Player exclusion adds nothing beyond that
             // mask.
             RaycastHit2D[] hits = Physics2D.RaycastAll(thisTransform.position, thisTransform.rotation * pos, range, ~(LayerMask.GetMask("Cam", "Player")) & LayerMask.GetMask("Board"));
-            Vector2? vector = null;
+            Vector2? hitPos = null;
 
             foreach(RaycastHit2D hit in hits)
             {
-                if (vector != null)
+                if (hitPos != null)
                 {
                     // Keeps the nearest hit, so the light stops at the first surface.
-                    vector = Vector2.Distance(thisTransform.position, vector.Value) < Vector2.Distance(thisTransform.position, hit.point) ? vector.Value : hit.point;
+                    hitPos = Vector2.Distance(thisTransform.position, hitPos.Value) < Vector2.Distance(thisTransform.position, hit.point) ? hitPos.Value : hit.point;
                 }
                 else
                 {
-                    vector = hit.point;
+                    hitPos = hit.point;
                 }
             }
 
-            if(vector != null)
+            if(hitPos != null)
             {
-                vertex1.Add(thisTransform.InverseTransformPoint(vector.Value));
+                vertex1.Add(thisTransform.InverseTransformPoint(hitPos.Value));
             }
             else
             {
