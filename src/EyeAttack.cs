@@ -75,7 +75,6 @@ public class EyeAttack : MonoBehaviour
 
         foreach(Vector3 pos in samplePos)
         {
-            Ray2D ray = new Ray2D(thisTransform.position, thisTransform.rotation * pos);
             // Only the Board layer is hit; the Cam and Player exclusion adds nothing beyond that
             // mask.
             RaycastHit2D[] hits = Physics2D.RaycastAll(thisTransform.position, thisTransform.rotation * pos, range, ~(LayerMask.GetMask("Cam", "Player")) & LayerMask.GetMask("Board"));
