@@ -55,9 +55,9 @@ public class FireBall_v2 : MonoBehaviour
         {
             GameObject fire = ObjectPool.Instance.PopFromPool("SkyInkFire");
             // The height is dis2 * sin 60, about 12.99 for dis2 15.
-            float x = dis2 * Mathf.Sin(60 * Mathf.Deg2Rad);
+            float height = dis2 * Mathf.Sin(60 * Mathf.Deg2Rad);
             // x is the player x minus dis2 * i / 2, so 7.5 to either side when dis2 is 15.
-            fire.transform.position = new Vector2((playerTr.position.x + playerTr.position.x - dis2 * i) / 2f, playerTr.position.y + x);
+            fire.transform.position = new Vector2((playerTr.position.x + playerTr.position.x - dis2 * i) / 2f, playerTr.position.y + height);
             fire.transform.eulerAngles = new Vector3(0, 0, angle[0] * i);
             fire.GetComponent<SkyInkFireCtrl>().speed = speed;
             fire.GetComponent<SkyInkFireCtrl>().damage = 25;
