@@ -84,20 +84,20 @@ public class FireBall : MonoBehaviour
         }
         else
         {
-            // Random.Range with ints excludes the top value, so num is 1 or 2; the loop never
+            // Random.Range with ints excludes the top value, so lane is 1 or 2; the loop never
             // picks the same upper lane twice running.
-            int num = Random.Range(1, 3);
+            int lane = Random.Range(1, 3);
 
             while (true)
             {
-                if (num != beforeNum)
+                if (lane != beforeNum)
                     break;
-                num = Random.Range(1, 3);
+                lane = Random.Range(1, 3);
             }
 
-            beforeNum = num;
+            beforeNum = lane;
 
-            switch (num)
+            switch (lane)
             {
                 case 1:
                     name = "Top";

@@ -11,7 +11,7 @@ public class GenerBulk : BlackColor
 
     public List<GameObject> beeList;
 
-    int num;
+    int beeKind;
     // Start is called before the first frame update
     void Start()
     {
@@ -37,14 +37,14 @@ public class GenerBulk : BlackColor
         {
             return;
         }
-        // The int overload excludes the upper bound, so num is only 1 or 2.
-        num = Random.Range(1, 3);
+        // The int overload excludes the upper bound, so beeKind is only 1 or 2.
+        beeKind = Random.Range(1, 3);
 
-        Debug.Log(num);
+        Debug.Log(beeKind);
 
         GameObject bee = null;
 
-        switch (num)
+        switch (beeKind)
         {
             case 1:
                 bee = Singleton<ObjectPool>.Instance.PopFromPool("Bee1", null);
@@ -54,11 +54,11 @@ public class GenerBulk : BlackColor
                 break;
         }
 
-        float rand = Random.Range(-1f, 1f);
-        float rand2 = Random.Range(-1f, 1f);
+        float offsetY = Random.Range(-1f, 1f);
+        float offsetX = Random.Range(-1f, 1f);
 
         // Places the bee at a random offset of up to one unit on each axis from the hive.
-        bee.transform.position = new Vector3(this.transform.position.x + rand2, this.transform.position.y + rand);
+        bee.transform.position = new Vector3(this.transform.position.x + offsetX, this.transform.position.y + offsetY);
         bee.gameObject.SetActive(true);
 
         beeList.Add(bee);
