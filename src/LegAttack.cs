@@ -64,20 +64,20 @@ public class LegAttack : MonoBehaviour
 
     void Spawn_LegAttack()
     {
-        GameObject obj = ObjectPool.Instance.PopFromPool("LegAttack");
+        GameObject leg = ObjectPool.Instance.PopFromPool("LegAttack");
 
         // The leg is placed over the player's X as it is at spawn time, at this spawner's height.
         Vector2 pos = new Vector2(player.transform.position.x, transform.position.y);
 
 
-        obj.SetActive(true);
-        obj.GetComponent<LegAttackCtrl>().playerTr = player.transform;
-        obj.GetComponent<LegAttackCtrl>().speed = speed;
+        leg.SetActive(true);
+        leg.GetComponent<LegAttackCtrl>().playerTr = player.transform;
+        leg.GetComponent<LegAttackCtrl>().speed = speed;
         // Count is passed to the leg; only a value of 1 makes it track the player before stomping.
-        obj.GetComponent<LegAttackCtrl>().LegAttackType(count);
+        leg.GetComponent<LegAttackCtrl>().LegAttackType(count);
 
         // The position is set after activation and after the attack coroutine starts.
-        obj.transform.position = pos;
+        leg.transform.position = pos;
     }
 
     public void EndPattern_LegAttack()

@@ -53,13 +53,13 @@ public class NailAttack : MonoBehaviour
         // The nails are stacked upward, one every height units, starting at this object's y.
         for (int i = 0; i < nailCount; i++)
         {
-            GameObject obj = Singleton<ObjectPool>.Instance.PopFromPool("NailAttack");
-            obj.transform.position = new Vector2(
+            GameObject nail = Singleton<ObjectPool>.Instance.PopFromPool("NailAttack");
+            nail.transform.position = new Vector2(
                 transform.position.x + distance,
                 transform.position.y + (height * i));
-            obj.transform.rotation = Quaternion.Euler(nailRot);
-            obj.GetComponent<NailCtrl>().nailAttack = GetComponent<NailAttack>();
-            obj.SetActive(true);
+            nail.transform.rotation = Quaternion.Euler(nailRot);
+            nail.GetComponent<NailCtrl>().nailAttack = GetComponent<NailAttack>();
+            nail.SetActive(true);
         }
         yield return new WaitForSeconds(nailTerm);
         // Only the first wave chains the second one and ends there. The second wave reaches 2 and

@@ -108,15 +108,15 @@ public class ShootSpiderCtrl : MonoBehaviour
         
         audioSource.PlayOneShot(shootSound);
 
-        GameObject obj = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpiderWeb");
+        GameObject web = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpiderWeb");
         // The web starts with zero height and is grown by SmallWebCtrl using these values.
-        obj.transform.localScale = new Vector3(obj.transform.localScale.x, 0, 1);
-        obj.GetComponent<SmallWebCtrl>().speed = growSpeed;
-        obj.GetComponent<SmallWebCtrl>().growTime = growTime;
-        obj.GetComponent<SmallWebCtrl>().shootSpeed = shootSpeed;
-        obj.transform.position = webFireTr.position;
-        obj.transform.eulerAngles = this.transform.eulerAngles;
-        obj.SetActive(true);
+        web.transform.localScale = new Vector3(web.transform.localScale.x, 0, 1);
+        web.GetComponent<SmallWebCtrl>().speed = growSpeed;
+        web.GetComponent<SmallWebCtrl>().growTime = growTime;
+        web.GetComponent<SmallWebCtrl>().shootSpeed = shootSpeed;
+        web.transform.position = webFireTr.position;
+        web.transform.eulerAngles = this.transform.eulerAngles;
+        web.SetActive(true);
 
 
     }

@@ -125,20 +125,20 @@ public class SpiderDrop : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
 
-            GameObject obj = ObjectPool.Instance.PopFromPool("DropSpider");
+            GameObject spider = ObjectPool.Instance.PopFromPool("DropSpider");
             // Mirrored Y puts these spiders below the screen, so they rise instead of falling.
             float posY = (!isPhase3) ? spawnTr.position.y + 2.0f : -(spawnTr.position.y + 2.0f);
             // Side 1 moves the group by half a spacing: with distance 2, side 0 gives x+0, x+2,
             // x+4 and side 1 gives x+1, x+3, x+5.
-            obj.transform.position = new Vector2(spawnTr.position.x + (i + resultNum) * distance - distance / 2 * resultNum, posY);
-            obj.transform.rotation = Quaternion.identity;
-            obj.SetActive(true);
-            obj.GetComponent<SpiderDropCtrl>().speed = spiderSpeed;
-            obj.GetComponent<SpiderDropCtrl>().dropSpeed = spiderDropSpeed;
+            spider.transform.position = new Vector2(spawnTr.position.x + (i + resultNum) * distance - distance / 2 * resultNum, posY);
+            spider.transform.rotation = Quaternion.identity;
+            spider.SetActive(true);
+            spider.GetComponent<SpiderDropCtrl>().speed = spiderSpeed;
+            spider.GetComponent<SpiderDropCtrl>().dropSpeed = spiderDropSpeed;
             // Spiders that come from below cannot be hit, take no damage and do not hurt the boss.
-            obj.GetComponent<SpiderDropCtrl>().canHit = !isPhase3;
-            obj.GetComponent<SpiderDropCtrl>().dropTime = dropTime;
-            obj.GetComponent<SpiderDropCtrl>().PlayPattern();
+            spider.GetComponent<SpiderDropCtrl>().canHit = !isPhase3;
+            spider.GetComponent<SpiderDropCtrl>().dropTime = dropTime;
+            spider.GetComponent<SpiderDropCtrl>().PlayPattern();
             // The mirrored spiders get no rope.
             if (stage2_Boss.phaseCount == 3 && isPhase3)
             {

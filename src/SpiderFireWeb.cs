@@ -80,15 +80,15 @@ public class SpiderFireWeb : MonoBehaviour
 
             audioSource.PlayOneShot(shootSound);
 
-            GameObject obj = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpiderWeb");
+            GameObject web = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpiderWeb");
 
-            obj.transform.localScale = new Vector3(obj.transform.localScale.x, 0, 1);
-            obj.GetComponent<SmallWebCtrl>().speed = speed;
-            obj.GetComponent<SmallWebCtrl>().growTime = growTime;
-            obj.GetComponent<SmallWebCtrl>().shootSpeed = shootSpeed;
-            obj.transform.position = webFireTr1.position;
-            obj.transform.eulerAngles = spider.transform.eulerAngles;
-            obj.SetActive(true);
+            web.transform.localScale = new Vector3(web.transform.localScale.x, 0, 1);
+            web.GetComponent<SmallWebCtrl>().speed = speed;
+            web.GetComponent<SmallWebCtrl>().growTime = growTime;
+            web.GetComponent<SmallWebCtrl>().shootSpeed = shootSpeed;
+            web.transform.position = webFireTr1.position;
+            web.transform.eulerAngles = spider.transform.eulerAngles;
+            web.SetActive(true);
 
             yield return new WaitForSeconds(moveTerm);
 
@@ -117,17 +117,17 @@ public class SpiderFireWeb : MonoBehaviour
 
             audioSource.PlayOneShot(shootSound);
 
-            GameObject obj = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpiderWeb");
+            GameObject web = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpiderWeb");
 
-            obj.transform.localScale = new Vector3(obj.transform.localScale.x, 0, 1);
+            web.transform.localScale = new Vector3(web.transform.localScale.x, 0, 1);
 
-            obj.GetComponent<SmallWebCtrl>().speed = speed;
-            obj.GetComponent<SmallWebCtrl>().growTime = growTime;
-            obj.GetComponent<SmallWebCtrl>().shootSpeed = shootSpeed;
-            obj.transform.position = webDir.position;
-            obj.transform.eulerAngles = new Vector3(0, 0, angle);
+            web.GetComponent<SmallWebCtrl>().speed = speed;
+            web.GetComponent<SmallWebCtrl>().growTime = growTime;
+            web.GetComponent<SmallWebCtrl>().shootSpeed = shootSpeed;
+            web.transform.position = webDir.position;
+            web.transform.eulerAngles = new Vector3(0, 0, angle);
 
-            obj.SetActive(true);
+            web.SetActive(true);
 
             yield return new WaitForSeconds(1f);
 

@@ -94,13 +94,13 @@ public class Swing : MonoBehaviour
     {
         PlayPattern();
         audioSource.PlayOneShot(swingSound);
-        GameObject obj = ObjectPool.Instance.PopFromPool("SwingObject");
+        GameObject swingObject = ObjectPool.Instance.PopFromPool("SwingObject");
         // Values are set before SetActive, because SwingCtrl.OnEnable applies the force with them.
-        obj.GetComponent<SwingCtrl>().speed = speed;
-        obj.GetComponent<SwingCtrl>().bounceSpeed = bounceSpeed;
-        obj.GetComponent<SwingCtrl>().direction = direction;
-        obj.transform.position = transform.position;
-        obj.SetActive(true);
+        swingObject.GetComponent<SwingCtrl>().speed = speed;
+        swingObject.GetComponent<SwingCtrl>().bounceSpeed = bounceSpeed;
+        swingObject.GetComponent<SwingCtrl>().direction = direction;
+        swingObject.transform.position = transform.position;
+        swingObject.SetActive(true);
     }
 
     public void OffSwing()

@@ -93,10 +93,10 @@ public class ThrowSpiderCtrl : MonoBehaviour
             bool rand = Random.Range(0f, 1f) > 0.5f ? true : false;
             if(rand)
             {
-                GameObject obj = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpider");
-                obj.transform.position = transform.position;
-                obj.gameObject.SetActive(true);
-                obj.GetComponent<Animator>().Play("Awake");
+                GameObject spider = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpider");
+                spider.transform.position = transform.position;
+                spider.gameObject.SetActive(true);
+                spider.GetComponent<Animator>().Play("Awake");
 
                 
                 Singleton<ObjectPool>.Instance.PushToPool("ThrowSpider", gameObject);
@@ -107,24 +107,24 @@ public class ThrowSpiderCtrl : MonoBehaviour
 
         if(other.CompareTag("Bottom"))
         {
-            GameObject obj;
+            GameObject spider;
             if(!isInkSpider)
             {
-                obj = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpider2");
+                spider = Singleton<ObjectPool>.Instance.PopFromPool("SmallSpider2");
             }
             else
             {
-                obj = Singleton<ObjectPool>.Instance.PopFromPool("InkSpider");
+                spider = Singleton<ObjectPool>.Instance.PopFromPool("InkSpider");
             }
 
             // The floor y is fixed at -4 no matter where the contact happened.
-            obj.transform.position = new Vector2(transform.position.x, -4.0f);
+            spider.transform.position = new Vector2(transform.position.x, -4.0f);
             // Spiders landing at x > 0 are turned 180 degrees on y, so each faces the other side
             // of the x = 0 line from where it landed.
-            float angle = obj.transform.position.x > 0 ? 180 : 0;
-            obj.transform.eulerAngles = new Vector3(0, angle, 0);
-            obj.gameObject.SetActive(true);
-            obj.GetComponent<Animator>().Play("Move");
+            float angle = spider.transform.position.x > 0 ? 180 : 0;
+            spider.transform.eulerAngles = new Vector3(0, angle, 0);
+            spider.gameObject.SetActive(true);
+            spider.GetComponent<Animator>().Play("Move");
 
 
             Singleton<ObjectPool>.Instance.PushToPool("ThrowSpider", gameObject);
