@@ -41,12 +41,12 @@ public class BomBColCheck : MonoBehaviour
         // 1.5, 3, 4.5 and 6.
         for (int i = 0; i < 5; i++)
         {
-            GameObject setting = ObjectPool.Instance.PopFromPool("Bullet4");
-            setting.transform.position = new Vector2(spawnTr.position.x + dis * i, spawnTr.position.y);
-            setting.transform.eulerAngles = new Vector3(0f, 0f, 90f);
-            setting.GetComponent<BoomBullet>().isMove = true;
-            setting.GetComponent<BoomBullet>().isDamage = true;
-            setting.SetActive(true);
+            GameObject bomb = ObjectPool.Instance.PopFromPool("Bullet4");
+            bomb.transform.position = new Vector2(spawnTr.position.x + dis * i, spawnTr.position.y);
+            bomb.transform.eulerAngles = new Vector3(0f, 0f, 90f);
+            bomb.GetComponent<BoomBullet>().isMove = true;
+            bomb.GetComponent<BoomBullet>().isDamage = true;
+            bomb.SetActive(true);
         }
     }
 }

@@ -109,14 +109,14 @@ public class HasuinCtrl : MonoBehaviour
 
     void SpawnLaser() 
     {
-        GameObject hasuinLaser = ObjectPool.Instance.PopFromPool("HasuinLaser");
-        hasuinLaser.transform.position = spawnTr.position;
-        hasuinLaser.transform.parent = spawnTr;
-        hasuinLaser.transform.eulerAngles = spawnTr.eulerAngles;
-        hasuinLaser.transform.localScale = new Vector3(0, 0.26f, 1);
-        hasuinLaser.SetActive(true);
-        hasuinLaser.GetComponent<LaserCtrl>().Show_Laser(showTime);
-        this.hasuinLaser.Add(hasuinLaser);
+        GameObject laser = ObjectPool.Instance.PopFromPool("HasuinLaser");
+        laser.transform.position = spawnTr.position;
+        laser.transform.parent = spawnTr;
+        laser.transform.eulerAngles = spawnTr.eulerAngles;
+        laser.transform.localScale = new Vector3(0, 0.26f, 1);
+        laser.SetActive(true);
+        laser.GetComponent<LaserCtrl>().Show_Laser(showTime);
+        hasuinLaser.Add(laser);
     }
 
     void SpawnRedLine() => StartCoroutine(RedLine());

@@ -100,19 +100,19 @@ public class LegAttack_v3 : MonoBehaviour
     private void SelectPos()
     {
         // Random.Range(1, 5) gives 1 to 4, and the same spot never repeats twice in a row.
-        int num = Random.Range(1, 5);
+        int spot = Random.Range(1, 5);
 
         while (true)
         {
-            if (beforeNum != num)
+            if (beforeNum != spot)
                 break;
 
-            num = Random.Range(1, 5);
+            spot = Random.Range(1, 5);
         }
 
-        beforeNum = num;
+        beforeNum = spot;
 
-        switch (num)
+        switch (spot)
         {
             // Spots 1 and 2 use SpawnTr1 at 90 degrees and spots 3 and 4 use SpawnTr2 at -90
             // degrees, each low or raised by height.

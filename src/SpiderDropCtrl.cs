@@ -85,10 +85,10 @@ public class SpiderDropCtrl : EnemyObject
     /// </summary>
     Vector3 BezierCurve(float t, Vector3 p0, Vector3 p1, Vector3 p2)
     {
-        Vector3 temp1 = BezierCurve(t, p0, p1);
-        Vector3 temp2 = BezierCurve(t, p1, p2);
+        Vector3 q0 = BezierCurve(t, p0, p1);
+        Vector3 q1 = BezierCurve(t, p1, p2);
 
-        return BezierCurve(t, temp1, temp2);
+        return BezierCurve(t, q0, q1);
     }
 
     IEnumerator Spider()
