@@ -57,8 +57,7 @@ public class LegAttack_v4 : EnemyObject
         Vector3 pos = transform.position - playerTr.position;
         // Atan2(x, y) measures from +y; the negated result points transform.up away from the
         // player, so the knockback along up pushes it back.
-        float desAngle = Mathf.Atan2(pos.x, pos.y) * Mathf.Rad2Deg;
-        return desAngle;
+        return Mathf.Atan2(pos.x, pos.y) * Mathf.Rad2Deg;
     }
 
     private IEnumerator KnockBack()
