@@ -20,8 +20,8 @@ public class LegAttackCtrl : MonoBehaviour
 
     private void Update()
     {
-        // IsFloor is set outside these shown files; after floorTime seconds on the floor the leg
-        // rises.
+        // isFloor is set by the leg's TestColCheck when it touches the floor; after floorTime
+        // seconds on the floor the leg rises.
         if (!isFloor)
             return;
 
